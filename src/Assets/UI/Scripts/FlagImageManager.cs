@@ -1,0 +1,23 @@
+using SmartLocalization;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FlagImageManager : MonoBehaviour {
+	Image image;
+	void Awake() {
+		image = GetComponent<Image>();
+	}
+
+	// Use this for initialization
+	void Start() {
+		LanguageManager lm = LanguageManager.Instance;
+		lm.OnChangeLanguage += OnChangeLanguage;
+		OnChangeLanguage(LanguageManager.Instance);
+	}
+
+	void OnChangeLanguage(LanguageManager languageManager) {
+		if(image != null) {
+			image.sprite = Resources.Load<Sprite>("flags/" + LanguageManager.Instance.CurrentlyLoadedCulture.languageCode);
+		}
+	}
+}

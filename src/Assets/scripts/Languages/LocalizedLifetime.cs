@@ -1,0 +1,57 @@
+using TMPro;
+using UnityEngine;
+
+namespace SmartLocalization.Editor
+{
+    /// <summary>
+    /// Changes the content of a UI.Text element based on a localization key
+    /// </summary>
+    public class LocalizedLifetime : MonoBehaviour
+    {
+        TextMeshProUGUI textMesh;
+        UnityEngine.UI.Text textObject;
+
+        /// <summary>
+        /// The localized key.
+        /// </summary>
+        public string localizedKey = "INSERT_KEY_HERE";
+
+        /// <summary>
+        /// Initializes this instance.
+        /// </summary>
+        void Start()
+        {
+            this.textMesh = this.GetComponent<TextMeshProUGUI>();
+            this.textObject = this.GetComponent<UnityEngine.UI.Text>();
+            LanguageManager languageManager = LanguageManager.Instance;
+            
+            // Register with the OnChangeLanguage Event
+            languageManager.OnChangeLanguage += this.OnChangeLanguage;
+            
+            // Call it once manually to make sure we already correct language
+            this.OnChangeLanguage(languageManager);
+        }
+
+        /// <summary>
+        /// Raises the destroy event.
+        /// </summary>
+        void OnDestroy()
+        {
+            if(LanguageManager.HasInstance)
+                LanguageManager.Instance.OnChangeLanguage -= this.OnChangeLanguage;
+        }
+
+        /// <summary>
+        /// Raises the change language event.
+        /// </summary>
+        /// <param name="languageManager">Language manager.</param>
+        void OnChangeLanguage(LanguageManager languageManager)
+        {
+            if(this.textObject != null)
+                this.textObject.text = LanguageManager.Instance.GetTextValue(this.localizedKey).ToUpper() + " - " + LanguageManager.Instance.GetTextValue("STRING_BUILD_LIFETIME").ToUpper();
+            
+            if(this.textMesh != null)
+                this.textMesh.text = LanguageManager.Instance.GetTextValue(this.localizedKey).ToUpper() + " - " + LanguageManager.Instance.GetTextValue("STRING_BUILD_LIFETIME").ToUpper();
+        }
+    }
+}
