@@ -89,7 +89,7 @@ public class CoalBurner : Building {
 	}
 
 	public void UpdateLifeBar() {
-		lifeTimebarTimer = (float)lifetime / StatsManager.Instance.coalBurner.lifeTime;
+		lifeTimebarTimer = (float)lifetime / (float)StatsManager.Instance.coalBurner.lifeTime;
 		barPosition = Vector2.Lerp(emptyBarPosition, fullBarPosition, lifeTimebarTimer);
 		barScale = Vector2.Lerp(Vector2.up, Vector2.one, lifeTimebarTimer);
 		lifeBar.transform.localPosition = barPosition;

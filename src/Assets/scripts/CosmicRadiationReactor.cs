@@ -89,7 +89,7 @@ public class CosmicRadiationReactor : Building {
 	}
 
 	public void UpdateLifeBar() {
-		lifeTimebarTimer = (float)lifetime / StatsManager.Instance.cosmicRadiationReactor.lifeTime;
+		lifeTimebarTimer = (float)lifetime / (float)StatsManager.Instance.cosmicRadiationReactor.lifeTime;
 		barPosition = Vector2.Lerp(emptyBarPosition, fullBarPosition, lifeTimebarTimer);
 		barScale = Vector2.Lerp(Vector2.up, Vector2.one, lifeTimebarTimer);
 		lifeBar.transform.localPosition = barPosition;

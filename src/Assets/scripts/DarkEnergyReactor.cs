@@ -90,7 +90,7 @@ public class DarkEnergyReactor : Building {
 	}
 
 	public void UpdateLifeBar() {
-		lifeTimebarTimer = (float)lifetime / StatsManager.Instance.darkEnergyReactor.lifeTime;
+		lifeTimebarTimer = (float)lifetime / (float)StatsManager.Instance.darkEnergyReactor.lifeTime;
 		barPosition = Vector2.Lerp(emptyBarPosition, fullBarPosition, lifeTimebarTimer);
 		barScale = Vector2.Lerp(Vector2.up, Vector2.one, lifeTimebarTimer);
 		lifeBar.transform.localPosition = barPosition;

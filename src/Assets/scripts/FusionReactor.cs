@@ -88,7 +88,7 @@ public class FusionReactor : Building {
 	}
 
 	public void UpdateLifeBar() {
-		lifeTimebarTimer = (float)lifetime / StatsManager.Instance.fusionReactor.lifeTime;
+		lifeTimebarTimer = (float)lifetime / (float)StatsManager.Instance.fusionReactor.lifeTime;
 		barPosition = Vector2.Lerp(emptyBarPosition, fullBarPosition, lifeTimebarTimer);
 		barScale = Vector2.Lerp(Vector2.up, Vector2.one, lifeTimebarTimer);
 		lifeBar.transform.localPosition = barPosition;

@@ -519,7 +519,7 @@ public class StatsManager : MonoBehaviour {
 		bigResearchCenter.productionlvl = SavingScript.Instance.LoadInt("bigResearchCenter_ProductionLvl");
 		bigResearchCenter.resPointsProduction = (SavingScript.Instance.LoadDouble("bigResearchCenter_ResPointsProduction"));
 		theBiggestResearchCenter.productionlvl = SavingScript.Instance.LoadInt("theBiggestResearchCenter_ProductionLvl");
-		theBiggestResearchCenter.resPointsProduction = (SavingScript.Instance.LoadDouble("theBiResearchCenter_ResPointsProduction"));
+		theBiggestResearchCenter.resPointsProduction = (SavingScript.Instance.LoadDouble("theBiggestResearchCenter_ResPointsProduction"));
 
 		for (int i = 0; i < offices.Count; i++)
 		{

@@ -256,7 +256,7 @@ namespace PrefsSerializer
             }
         }
 
-        public static void SavetoPlayerPrefs(string prefKey, object serializableObject)
+        public static void SavetoPlayerPrefs<T>(string prefKey, T serializableObject)
         {
             MemoryStream memStream = new MemoryStream();
             bf.Serialize(memStream, serializableObject);

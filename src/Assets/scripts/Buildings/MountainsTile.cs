@@ -1,0 +1,7 @@
+public class MountainsTile : TreesTile
+{
+    protected override void ShowWindow()
+    {
+        RemoveObstaclesWindow.Instance.ShowMountainsWindow(transform.position, gameObject, transform.position);
+    }
+}
