@@ -173,10 +173,9 @@ namespace ReactorHost
             if (gui == null)
                 return "(the game is not running)\n";
             Camera camera = Camera.main;
-            text.AppendLine("HUD: power " + gui.powerText.text + ", money " + gui.moneyText.text + ", research " + gui.researchText.text
+            text.AppendLine("HUD: power " + gui.powerText.text + (gui.powerText.color == Color.red ? " (red)" : "") + ", money " + gui.moneyText.text + ", research " + gui.researchText.text
                 + " (" + gui.powerGainTxt.text + " power, " + gui.moneyGainTxt.text + " money, " + gui.researchGainTxt.text + " research)");
             text.AppendLine("camera: " + camera.transform.position + ", zoom " + camera.orthographicSize.ToString("F2", CultureInfo.InvariantCulture));
-            string[] modes = { "buildMode", "deleteMode" };
             text.AppendLine("mode: " + (gui.buildMode ? "build" : gui.deleteMode ? "delete" : "play") + (gui.SomePanelOpen ? ", a panel is open" : ""));
             var open = Engine.SceneObjects().Select(g => g.GetComponent<Animator>())
                 .Where(a => a != null && a.gameObject.activeInHierarchy && (a.showByActivation || a.lastTrigger == "Show" || a.lastTrigger == "Open"))
@@ -190,6 +189,7 @@ namespace ReactorHost
                 .Where(i => i.icon.transform.GetChild(0).GetComponent<Image>().sprite != null).Select(i => i.number + " " + i.icon.notifyType);
             text.AppendLine("notification icons: " + string.Join(", ", icons.DefaultIfEmpty("-")));
             text.AppendLine("labels: " + string.Join(", ", UnityEngine.GUI.labelsLastFrame.DefaultIfEmpty("-")) + "; grid line vertices: " + GL.verticesLastFrame);
+            text.AppendLine("buttons: " + string.Join(", ", Buttons().Where(b => b.gameObject.activeInHierarchy && b.interactable).Select(b => b.name).Distinct()));
             text.AppendLine("texts:");
             foreach (GameObject go in Engine.SceneObjects())
             {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using SmartLocalization.Editor;
 using TMPro;
 using UnityEngine;
@@ -323,10 +324,13 @@ namespace ReactorHost
             // research
             gui.researchPanel = Panel("ResearchPanel", canvas);
             Button("CloseResearchPanel", gui.researchPanel.transform, gui.ResearchPanel);
+            // the price texts, declared in tech order from tech 1 on, each on its button
+            var priceTexts = typeof(ResearchGUI).GetFields().Where(f => f.Name.EndsWith("PriceTxt")).ToList();
             for (int i = 0; i < 41; i++)
             {
                 int tech = i < researchButtonTechs.Length ? researchButtonTechs[i] : i + 1;
                 Button button = Button("UnlockTech" + tech, gui.researchPanel.transform, null);
+                priceTexts[tech - 1].SetValue(research, Text(priceTexts[tech - 1].Name, button.transform));
                 button.onClick.AddListener(() => research.SetActualButton(button));
                 button.onClick.AddListener(() => research.UnlockTech(tech));
                 research.buttons.Add(button);
@@ -390,7 +394,10 @@ namespace ReactorHost
             var info = Obj("InfoWindowScript").AddComponent<InfoWindow>();
             info.infoWindowCanvas = gui.infoWindowCanvas;
             Button("InfoWindowClose", gui.infoWindowCanvas.transform, info.HideWindow);
-            Fill(info, gui.infoWindowCanvas.transform);
+            info.ppWindow = UiObj("PowerPlantWindow", gui.infoWindowCanvas.transform);
+            info.genWindow = UiObj("GeneratorWindow", gui.infoWindowCanvas.transform);
+            foreach (var field in typeof(InfoWindow).GetFields().Where(f => f.FieldType == typeof(TextMeshProUGUI)))
+                field.SetValue(info, Text(field.Name, (field.Name.StartsWith("pp") ? info.ppWindow : info.genWindow).transform));
         }
 
         void BuildMorePanel(GameGUI gui)
