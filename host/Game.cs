@@ -188,6 +188,11 @@ namespace ReactorHost
             var icons = Buttons().Where(b => b.name == "NotificationIcon(Clone)" && b.gameObject.activeInHierarchy).Select((b, i) => new { icon = b.GetComponent<NotifyIcon>(), number = i + 1 })
                 .Where(i => i.icon.transform.GetChild(0).GetComponent<Image>().sprite != null).Select(i => i.number + " " + i.icon.notifyType);
             text.AppendLine("notification icons: " + string.Join(", ", icons.DefaultIfEmpty("-")));
+            var flag = UnityEngine.Object.FindObjectOfType<FlagImageManager>();
+            text.AppendLine("sound " + (gui.soundIcon.activeSelf ? "on" : "off") + ", language " + StatsManager.languageManager.CurrentlyLoadedCulture.nativeName
+                + " (flag " + (flag != null && flag.GetComponent<Image>().sprite != null ? flag.GetComponent<Image>().sprite.name : "-") + ", font " + (gui.powerText.font != null ? gui.powerText.font.name : "-") + ")");
+            Ship ship = UnityEngine.Object.FindObjectOfType<Ship>();
+            text.AppendLine("ship: " + (ship != null ? ship.transform.position.ToString() : "-"));
             text.AppendLine("labels: " + string.Join(", ", UnityEngine.GUI.labelsLastFrame.DefaultIfEmpty("-")) + "; grid line vertices: " + GL.verticesLastFrame);
             text.AppendLine("buttons: " + string.Join(", ", Buttons().Where(b => b.gameObject.activeInHierarchy && b.interactable).Select(b => b.name).Distinct()));
             text.AppendLine("texts:");

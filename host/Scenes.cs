@@ -150,7 +150,7 @@ namespace ReactorHost
             Fill(gui, canvas);
             Fill(statsPanel, gui.statsPanel.transform);
             Fill(research, gui.researchPanel.transform);
-            Fill(rateUs, gui.rateUsPanel.transform);
+            Fill(rateUs, rateUs.octopus.transform);
             Fill(maps, canvas);
             Fill(sound, cameraObject.transform);
             touch.GR = raycaster;

@@ -1,7 +1,7 @@
 // Stand-in for ArabicSupport, the library that readies Arabic text for a left-to-right renderer.
 // Plain stand-in (real letter joining would outgrow its one caller): it puts the text in the order a
-// left-to-right renderer needs, Arabic runs reversed and runs of digits and Latin letters kept in
-// their order, and writes digits as Hindu numerals when asked.
+// left-to-right renderer needs: the text reversed, with runs of digits and Latin letters kept in
+// their order, and digits written as Hindu numerals when asked.
 using System.Text;
 
 namespace ArabicSupport
@@ -21,11 +21,6 @@ namespace ArabicSupport
                 str = hindu.ToString();
             }
 
-            bool arabic = false;
-            foreach (char c in str)
-                arabic |= IsArabicLetter(c);
-            if (!arabic)
-                return str;
 
             // reverse the whole text, then turn each left-to-right run back
             var result = new StringBuilder(str.Length);
@@ -46,11 +41,6 @@ namespace ArabicSupport
                 }
             }
             return result.ToString();
-        }
-
-        static bool IsArabicLetter(char c)
-        {
-            return c >= '\u0600' && c <= '\u06FF' && !(c >= '\u0660' && c <= '\u0669');
         }
 
         static bool IsLeftToRight(char c)
