@@ -76,7 +76,7 @@ public class Stellerator : Building {
             {
                 UpdateLifeBar();
                 spriteRenderer.color = inactiveColor;
-                if (ResearchGUI.Instance.unlockedTech[25] == 1 && StatsManager.Instance.money >= StatsManager.Instance.stellarator.price && StatsManager.Instance.autoReplacing)
+                if (ResearchGUI.Instance.unlockedTech[26] == 1 && StatsManager.Instance.money >= StatsManager.Instance.stellarator.price && StatsManager.Instance.autoReplacing)
                 {
                     StatsManager.Instance.money -= StatsManager.Instance.stellarator.price;
                     Reactor.GUI.Instance.UpdateTexts ("MoneyText");

@@ -126,7 +126,7 @@ public class UFOReactor : Building
                 UpdateLifeBar();
                 spriteRenderer.color = inactiveColor;
 
-                if (ResearchGUI.Instance.unlockedTech[27] == 1 &&
+                if (ResearchGUI.Instance.unlockedTech[28] == 1 &&
                     StatsManager.Instance.money >= StatsManager.Instance.ufoReactor.price && 
                     StatsManager.Instance.autoReplacing)
                 {
