@@ -76,6 +76,19 @@ namespace UnityEngine
             }
         }
 
+        // A component's per-frame message (Update, OnPostRender, OnGUI), bound once to a delegate.
+        private sealed class Listener
+        {
+            internal readonly Component target;
+            internal readonly Action call;
+
+            internal Listener(Component target, MethodInfo method)
+            {
+                this.target = target;
+                call = (Action)Delegate.CreateDelegate(typeof(Action), target, method, false) ?? (() => Call(target, method));
+            }
+        }
+
         private sealed class PendingDestroy
         {
             internal Object target;
@@ -88,6 +101,14 @@ namespace UnityEngine
         internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
         private static readonly List<PendingDestroy> destroyQueue = new List<PendingDestroy>();
         private static readonly List<Component> deferred = new List<Component>();
+        // Per-message lists in creation order: MonoBehaviours that have been live but not started yet,
+        // and the components whose type has Update / OnPostRender / OnGUI. During a frame nothing
+        // leaves them (Compact removes the destroyed at its end), so each phase walks them by index.
+        private static int serials;
+        private static readonly List<Component> starting = new List<Component>();
+        private static readonly List<Listener> updaters = new List<Listener>();
+        private static readonly List<Listener> postRenderers = new List<Listener>();
+        private static readonly List<Listener> guiListeners = new List<Listener>();
         private static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 
@@ -115,6 +136,11 @@ namespace UnityEngine
             invokes.Clear();
             destroyQueue.Clear();
             deferred.Clear();
+            serials = 0;
+            starting.Clear();
+            updaters.Clear();
+            postRenderers.Clear();
+            guiListeners.Clear();
             scenes.Clear();
             resources.Clear();
             building = false;
@@ -199,9 +225,14 @@ namespace UnityEngine
             realTime += FrameStep;
             DeviceClock += FrameStep;
 
-            foreach (Component c in components.ToArray())
+            // Components made from here on (they are added at the end) and those that become live
+            // before their place in the list is reached (inserted after it) are seen as in a loop
+            // over a snapshot of all components.
+            int made = serials;
+            for (int i = 0; i < starting.Count; i++)
             {
-                if (c.live && !c.started && !c.destroyed && c is MonoBehaviour)
+                Component c = starting[i];
+                if (c.serial <= made && c.live && !c.started && !c.destroyed)
                 {
                     c.started = true;
                     object result = Call(c, Messages.Of(c).start);
@@ -211,11 +242,14 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (Component c in components.ToArray())
+            starting.RemoveAll(c => c.started);
+            int count = updaters.Count;
+            for (int i = 0; i < count; i++)
             {
+                Component c = updaters[i].target;
                 if (c.live && c.started && !c.destroyed)
                 {
-                    Call(c, Messages.Of(c).update);
+                    Run(updaters[i].call);
                 }
             }
             foreach (Coroutine co in coroutines.ToArray())
@@ -237,19 +271,21 @@ namespace UnityEngine
                     Call(pi.target, m);
                 }
             }
-            foreach (Component c in components.ToArray())
+            count = postRenderers.Count;
+            for (int i = 0; i < count; i++)
             {
-                MethodInfo m = Messages.Of(c).onPostRender;
-                if (m != null && c.live && c.gameObject.GetComponent(typeof(Camera)) != null)
+                Component c = postRenderers[i].target;
+                if (c.live && c.gameObject.GetComponent(typeof(Camera)) != null)
                 {
-                    Call(c, m);
+                    Run(postRenderers[i].call);
                 }
             }
-            foreach (Component c in components.ToArray())
+            count = guiListeners.Count;
+            for (int i = 0; i < count; i++)
             {
-                if (c.live)
+                if (guiListeners[i].target.live)
                 {
-                    Call(c, Messages.Of(c).onGUI);
+                    Run(guiListeners[i].call);
                 }
             }
             foreach (Coroutine co in coroutines.ToArray())
@@ -435,6 +471,20 @@ namespace UnityEngine
             c.owner = go;
             go.componentList.Add(c);
             components.Add(c);
+            c.serial = ++serials;
+            Messages m = Messages.Of(c);
+            if (m.update != null && c is MonoBehaviour)
+            {
+                updaters.Add(new Listener(c, m.update));
+            }
+            if (m.onPostRender != null)
+            {
+                postRenderers.Add(new Listener(c, m.onPostRender));
+            }
+            if (m.onGUI != null)
+            {
+                guiListeners.Add(new Listener(c, m.onGUI));
+            }
             c.Attached();
             if (building)
             {
@@ -512,6 +562,10 @@ namespace UnityEngine
             if (wanted && !c.live)
             {
                 c.live = true;
+                if (!c.started && c is MonoBehaviour)
+                {
+                    QueueStart(c);
+                }
                 Call(c, Messages.Of(c).onEnable);
             }
             else if (!wanted && c.live)
@@ -522,6 +576,21 @@ namespace UnityEngine
             if (!c.owner.activeInHierarchy && c is MonoBehaviour)
             {
                 StopCoroutines(c);
+            }
+        }
+
+        // Puts a behaviour that became live before its first Start into its place (creation order)
+        // in the Start list, once.
+        private static void QueueStart(Component c)
+        {
+            int i = starting.Count;
+            while (i > 0 && starting[i - 1].serial > c.serial)
+            {
+                i--;
+            }
+            if (i == 0 || !ReferenceEquals(starting[i - 1], c))
+            {
+                starting.Insert(i, c);
             }
         }
 
@@ -662,6 +731,10 @@ namespace UnityEngine
         {
             objects.RemoveAll(g => g.destroyed);
             components.RemoveAll(c => c.destroyed);
+            starting.RemoveAll(c => c.destroyed);
+            updaters.RemoveAll(l => l.target.destroyed);
+            postRenderers.RemoveAll(l => l.target.destroyed);
+            guiListeners.RemoveAll(l => l.target.destroyed);
             coroutines.RemoveAll(co => co.done);
             invokes.RemoveAll(i => i.target.destroyed);
         }
@@ -764,6 +837,19 @@ namespace UnityEngine
                 PrintException(e.InnerException ?? e);
             }
             return null;
+        }
+
+        // Calls a bound message; what it throws is printed.
+        private static void Run(Action call)
+        {
+            try
+            {
+                call();
+            }
+            catch (Exception e)
+            {
+                PrintException(e);
+            }
         }
 
         internal static void PrintException(Exception e)

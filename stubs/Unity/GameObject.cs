@@ -132,7 +132,8 @@ namespace UnityEngine
     {
         internal GameObject owner;
 
-        // Life-cycle state kept by the engine.
+        // Life-cycle state kept by the engine; serial counts components in creation order.
+        internal int serial;
         internal bool awoken;
         internal bool live;
         internal bool started;
