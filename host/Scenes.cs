@@ -3,6 +3,7 @@ using System.Linq;
 using SmartLocalization.Editor;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static ReactorHost.SceneKit;
@@ -120,7 +121,7 @@ namespace ReactorHost
             var maps = cameraObject.AddComponent<MapUnlockSystem>();
             var sound = cameraObject.AddComponent<Sound>();
             var touch = cameraObject.AddComponent<TouchEvents>();
-            cameraObject.AddComponent<CameraMovement>();
+            var movement = cameraObject.AddComponent<CameraMovement>();
             var lines = cameraObject.AddComponent<DrawLines>();
 
             var fonts = Obj("FontsAssets").AddComponent<FontsAssets>();
@@ -132,10 +133,10 @@ namespace ReactorHost
             grass.AddComponent<SpriteRenderer>().sprite = Art<Sprite>("Grass_Tile");
             Engine.RegisterResource("Grass_Tile", grass);
 
-            BuildHud(gui, stats, research);
+            BuildHud(gui, movement);
             BuildChronoPanel(gui, stats);
             BuildBuilding(gui);
-            BuildPanels(gui, statsPanel, research, rateUs);
+            BuildPanels(gui, stats, statsPanel, rateUs);
             BuildIslands(maps);
             BuildWorld(gui);
 
@@ -180,13 +181,12 @@ namespace ReactorHost
         TextMeshProUGUI FontText(string name, Transform parent)
         {
             var text = Text(name, parent);
-            text.font = FontsAssets.Instance != null ? FontsAssets.Instance.standardFont : null;
             text.fontMaterial = standardMaterial;
             text.gameObject.AddComponent<ChangeFont>();
             return text;
         }
 
-        void BuildHud(GameGUI gui, StatsManager stats, ResearchGUI research)
+        void BuildHud(GameGUI gui, CameraMovement movement)
         {
             gui.hudCanvas = hud.gameObject;
             gui.powerText = FontText("PowerText", hud);
@@ -214,8 +214,8 @@ namespace ReactorHost
             Button("MuteSound", hud, gui.MuteSound);
             Button("AddMoney", hud, gui.AddMoney);
             Button("ResetMoneyAndRes", hud, gui.ResetMoneyAndRes);
-            Button("ZoomIn", hud, () => Object.FindObjectOfType<CameraMovement>().ZoomInCamera());
-            Button("ZoomOut", hud, () => Object.FindObjectOfType<CameraMovement>().ZoomOutCamera());
+            Button("ZoomIn", hud, movement.ZoomInCamera);
+            Button("ZoomOut", hud, movement.ZoomOutCamera);
             gui.showSprite = Art<Sprite>("ShowButtons");
             gui.hideSprite = Art<Sprite>("HideButtons");
         }
@@ -307,17 +307,14 @@ namespace ReactorHost
             return prefab;
         }
 
-        void BuildPanels(GameGUI gui, StatsPanel statsPanel, ResearchGUI research, RateUsPanel rateUs)
+        void BuildPanels(GameGUI gui, StatsManager stats, StatsPanel statsPanel, RateUsPanel rateUs)
         {
             // upgrades
             gui.upgradePanel = Panel("UpgradePanel", canvas);
             var upgrade = Obj("UpgradeGUI").AddComponent<UpgradeGUI>();
             Button("CloseUpgradePanel", gui.upgradePanel.transform, gui.UpgradePanel);
             foreach (string method in upgrades)
-            {
-                var call = (System.Action)System.Delegate.CreateDelegate(typeof(System.Action), upgrade, method);
-                Button(method, gui.upgradePanel.transform, () => call());
-            }
+                Button(method, gui.upgradePanel.transform, (UnityAction)System.Delegate.CreateDelegate(typeof(UnityAction), upgrade, method));
             Text("WindTurbineLifetimeLabel", gui.upgradePanel.transform).gameObject.AddComponent<LocalizedLifetime>().localizedKey = "STRING_PLANTS_WIND_TURBINE";
             Fill(upgrade, gui.upgradePanel.transform);
 
@@ -353,7 +350,7 @@ namespace ReactorHost
             Button("CloseHelpPanel", gui.helpPanel.transform, gui.HelpPanel);
             UiObj("HelpPicture", gui.helpPanel.transform).AddComponent<Image>().gameObject.AddComponent<LocalizedTexture>().localizedKey = "HELP_PICTURE";
 
-            BuildMorePanel(gui);
+            BuildMorePanel(gui, stats);
 
             // destroy warning
             gui.destroyWarningPanel = Panel("DestroyWarningPanel", canvas);
@@ -400,7 +397,7 @@ namespace ReactorHost
                 field.SetValue(info, Text(field.Name, (field.Name.StartsWith("pp") ? info.ppWindow : info.genWindow).transform));
         }
 
-        void BuildMorePanel(GameGUI gui)
+        void BuildMorePanel(GameGUI gui, StatsManager stats)
         {
             gui.morePanel = Panel("MorePanel", canvas);
             Transform more = gui.morePanel.transform;
@@ -417,8 +414,8 @@ namespace ReactorHost
             Button("ContactCloseButton", gui.contactPanel.transform, gui.ContactCloseButton);
 
             // languages
-            Button("NextLanguage", more, () => StatsManager.Instance.NextLanguage());
-            Button("PreviousLanguage", more, () => StatsManager.Instance.PreviousLanguage());
+            Button("NextLanguage", more, stats.NextLanguage);
+            Button("PreviousLanguage", more, stats.PreviousLanguage);
             FontText("LanguageName", more).gameObject.AddComponent<LocalizedLanguageName>();
             UiObj("Flag", more).AddComponent<Image>().gameObject.AddComponent<FlagImageManager>();
             var hindu = UiObj("HinduNumeralsButton", more).AddComponent<HinduNumeralsButton>();
@@ -469,7 +466,7 @@ namespace ReactorHost
                 cover.AddComponent<BoxCollider2D>().size = new Vector2(128, 128);
                 maps.areas.Add(cover);
                 int area = i;
-                UnityEngine.Events.UnityAction unlock = i < 8 ? () => maps.UnlockArea(area) : (UnityEngine.Events.UnityAction)maps.UnlockSpecialArea;
+                UnityAction unlock = i < 8 ? () => maps.UnlockArea(area) : (UnityAction)maps.UnlockSpecialArea;
                 Button button = Button(i < 8 ? "UnlockArea" + i : "UnlockSpecialArea", canvas, unlock);
                 maps.unlockButtons.Add(button.gameObject);
             }
