@@ -28,6 +28,8 @@ namespace ReactorTests
             Assert.Equal(research, Stats.researchPoints, 6);
             Assert.Equal(power, Stats.power, 6);
             Assert.Contains("ChronoPanel", Seen("open"));
+            Do("wait 2");
+            Assert.Equal(power, Stats.power, 6);
         }
 
         [Fact]

@@ -391,7 +391,6 @@ namespace ReactorTests
             Assert.Contains("cannot be clicked", Do("click UseButton"));
             Do("click ObstaclesWindowClose", Tap(-3, 2), "click UseButton");
             Assert.Equal("1/4", Text("usageTxt"));
-            Do("wait 30");
             Restart();
             Do("wait 1", Tap(4, 2));
             Assert.Equal("1/4", Text("usageTxt"));

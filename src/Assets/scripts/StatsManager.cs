@@ -622,6 +622,7 @@ public class StatsManager : MonoBehaviour {
 				power = power + (lastgamePowerGain * secondsDifference * OfflineIncomeMofidier);
 			}
 		}
+		tempPower = power;
 
 
 		if (researchPoints < 0) {

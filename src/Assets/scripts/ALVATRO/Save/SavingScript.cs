@@ -79,11 +79,11 @@ public class SavingScript : MonoBehaviour
         }
 
         ResearchGUI.Instance.Save();
+        RemoveObstaclesWindow.Instance.Save();
         BuildingSystem.Instance.Save();
         StatsManager.Instance.SaveData();
         Notifications.Instance.RequestNotifications();
         SocialPlatforms.Instance.PostScoreToLeaderBoard();
-        RemoveObstaclesWindow.Instance.Save();
         PlayerPrefs.SetString("LastSavedUptime", IdleTimer.GetElapsedTime().ToString());
         PlayerPrefs.Save();
     }
