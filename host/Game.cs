@@ -152,10 +152,11 @@ namespace ReactorHost
         void Pinch(float pixels)
         {
             var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            float start = Math.Max(400, 100 - pixels);
             int steps = 10;
             for (int i = 0; i <= steps; i++)
             {
-                float half = (400 + pixels * i / steps) / 2f;
+                float half = (start + pixels * i / steps) / 2f;
                 TouchPhase phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved;
                 Input.SetTouches(
                     new Touch { fingerId = 0, position = centre - new Vector2(half, 0), phase = phase },
@@ -186,7 +187,7 @@ namespace ReactorHost
             text.AppendLine("buildings: " + string.Join(", ", buildings.DefaultIfEmpty("-")));
             // an icon shows its picture once set up; the number is the one `click NotificationIcon(Clone) N` takes
             var icons = Buttons().Where(b => b.name == "NotificationIcon(Clone)" && b.gameObject.activeInHierarchy).Select((b, i) => new { icon = b.GetComponent<NotifyIcon>(), number = i + 1 })
-                .Where(i => i.icon.transform.GetChild(0).GetComponent<Image>().sprite != null).Select(i => i.number + " " + i.icon.notifyType);
+                .Where(i => i.icon.transform.GetChild(0).GetComponent<Image>().sprite != null).Select(i => i.number + " " + i.icon.notifyType + " at y " + i.icon.transform.position.y.ToString("F0", CultureInfo.InvariantCulture));
             text.AppendLine("notification icons: " + string.Join(", ", icons.DefaultIfEmpty("-")));
             var flag = UnityEngine.Object.FindObjectOfType<FlagImageManager>();
             text.AppendLine("sound " + (gui.soundIcon.activeSelf ? "on" : "off") + ", language " + StatsManager.languageManager.CurrentlyLoadedCulture.nativeName

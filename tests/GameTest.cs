@@ -128,7 +128,7 @@ namespace ReactorTests
         // taps the notification icon of that kind (Gift, Rate, IAP)
         protected string ClickIcon(string kind)
         {
-            string icon = Seen("notification icons").Split(", ").First(i => i.EndsWith(" " + kind));
+            string icon = Seen("notification icons").Split(", ").First(i => i.Contains(" " + kind + " at "));
             return Do("click NotificationIcon(Clone) " + icon.Split(' ')[0]);
         }
 

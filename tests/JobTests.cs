@@ -589,14 +589,13 @@ namespace ReactorTests
         {
             Begin();
             Do("wait 606");
-            Assert.Equal("2 Gift, 3 Rate, 4 IAP", Seen("notification icons"));
+            Assert.Equal("2 Gift at y 1700, 3 Rate at y 1550, 4 IAP at y 1400", Seen("notification icons"));
             var icons = Engine.SceneObjects().Select(g => g.GetComponent<NotifyIcon>()).Where(i => i != null && i.transform.GetChild(0).GetComponent<UnityEngine.UI.Image>().sprite != null).ToList();
-            Assert.Equal(3, icons.Select(i => i.transform.position.y).Distinct().Count());
             Assert.All(icons, i => Assert.Contains("notify", i.GetComponent<Animator>().triggers));
             ClickIcon("Rate");
             Do("wait 1");
             Assert.Contains("RateUsPanel", Seen("open"));
-            Assert.Equal("2 Gift, 3 IAP", Seen("notification icons"));
+            Assert.Equal("2 Gift at y 1700, 3 IAP at y 1550", Seen("notification icons"));
         }
 
         [Fact]
