@@ -85,13 +85,18 @@ namespace ReactorHost
         // missing art: a blank placeholder of that kind, named after what it shows
         public static T Art<T>(string name) where T : Object
         {
+            return (T)Art(typeof(T), name);
+        }
+
+        static Object Art(Type type, string name)
+        {
             Object art;
-            if (typeof(T) == typeof(Sprite))
+            if (type == typeof(Sprite))
                 art = Sprite.Create(new Texture2D(1, 1) { name = name }, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
             else
-                art = (Object)Activator.CreateInstance(typeof(T));
+                art = (Object)Activator.CreateInstance(type);
             art.name = name;
-            return (T)art;
+            return art;
         }
 
         // Fills every still empty reference of a component's serialized fields, as the scene file held
@@ -124,9 +129,7 @@ namespace ReactorHost
                     return Button(name, parent, null);
                 return UiObj(name, parent).AddComponent(type);
             }
-            if (type == typeof(Sprite))
-                return Art<Sprite>(name);
-            return (Object)typeof(SceneKit).GetMethod("Art").MakeGenericMethod(type).Invoke(null, new object[] { name });
+            return Art(type, name);
         }
 
         public static Transform Child(GameObject parent, string name)
