@@ -36,6 +36,7 @@ namespace ReactorTests
             Stats.money = 10;
             Do("click BuildMode");
             Assert.Contains("BuildPanel", Seen("open"));
+            Assert.Equal("SELLS 2.50k POWER/S", Text("office3Desc"));
             Do("click ChooseBuilding0", "drag -48 -48 48 -48");
             Assert.Equal("BUILD COST: 4.00", Text("BuildCost"));
             Do(Tap(1, -1));
@@ -232,6 +233,7 @@ namespace ReactorTests
             Assert.Equal("YOU HAVE: 2", Text("wTAmoTxt"));
             Assert.Equal("LIFETIME LEVEL: 1.00", Text("wTLifeTimeLvlTxt"));
             Assert.Equal("YOU HAVE: 2", Text("allBuildsTxt"));
+            Assert.Equal("TOTAL CAPACITY: 200.00", Text("allCapTxt"));
             Assert.Contains("cannot be clicked", Do("click AutoReplaceSwitcher"));
             Do("click CloseStatsPanel");
             Research(3);
@@ -343,11 +345,13 @@ namespace ReactorTests
             Assert.Null(Text("GiftCounter"));
             ClickIcon("Gift");
             Assert.Contains("GiftPanel", Seen("open"));
+            Assert.Equal("play, a panel is open", Seen("mode"));
             Do("click Gift", "wait 1");
             Assert.InRange(Stats.money, 150, 300);
             Assert.Equal("+" + GameGUI.Instance.IntegerSystem(Stats.money, true), Text("Prize"));
             Do("click GiftClose", "wait 1");
             Assert.DoesNotContain("GiftPanel", Seen("open"));
+            Assert.Equal("play", Seen("mode"));
             Assert.Matches(@"^0[12]:\d\d$", Text("GiftCounter"));
             Assert.DoesNotContain("Gift", Seen("notification icons"));
         }
@@ -721,10 +725,11 @@ namespace ReactorTests
         public void Job37_Cheats_AddMoneyAndResetMoneyAndResearch()
         {
             Begin();
-            Do("click AddMoney", "wait 1");
+            Do("click AddMoney");
             Assert.Equal(1e37, Stats.money);
             Assert.Equal(5.5e21, Stats.researchPoints);
             Assert.Equal("10.00AH", Text("MoneyText"));
+            Assert.Equal("5.50AC", Text("ResearchText"));
             Do("click ResetMoneyAndRes");
             Assert.Equal(0, Stats.money + Stats.researchPoints);
             Assert.Equal("0.00", Text("MoneyText"));

@@ -948,7 +948,7 @@ public class StatsManager : MonoBehaviour {
 		office3.name = "Office3";
 		office3.productionlvl = 0;
 		office3.price = 5.5e8d;
-		office3.powerConversion = 200d * prestidgeMultiplier;
+		office3.powerConversion = 2500d * prestidgeMultiplier;
 		office4.name = "Office4";
 		office4.productionlvl = 0;
 		office4.price = 1.5e10d;

@@ -185,7 +185,7 @@ public class StatsPanel : MonoBehaviour {
             thebiggestGenAmt * StatsManager.Instance.theBiggestGenerator.heatConversion +
             ultraGenAmt * StatsManager.Instance.ultraGenerator.heatConversion,true));
         allCapTxt.text =
-            string.Format(STRING_STATS_TOTALCAPACITY, IntegerSystem(batteriesAmt * StatsManager.Instance.battery.Capacity + 100 , true));
+            string.Format(STRING_STATS_TOTALCAPACITY, IntegerSystem(batteriesAmt * StatsManager.Instance.battery.Capacity + 200 , true));
 
         wTProdLvlTxt.text =
             string.Format(STRING_STATS_PRODUCTIONLVL, IntegerSystem(StatsManager.Instance.windTurbine.productionlvl, true));

@@ -343,6 +343,8 @@ namespace Reactor
             StatsManager.Instance.money += 1 * Math.Pow(10, 36 + 1);
 
             StatsManager.Instance.researchPoints = 5.5 * Math.Pow(10, 21);
+            UpdateTexts("MoneyText");
+            UpdateTexts("ResearchText");
         }
 
         public void AddRes()

@@ -83,6 +83,7 @@ public class GiftSystem : MonoBehaviour {
 	}
 
 	public void OpenPanel(){
+		Reactor.GUI.Instance.giftPanelOpen = true;
 		giftPanelAnim.SetTrigger("Show");
 	}
 
@@ -114,6 +115,7 @@ public class GiftSystem : MonoBehaviour {
 	}
 
 	public void ClosePanel(){
+		Reactor.GUI.Instance.giftPanelOpen = false;
 		prizePanel.SetActive(false);
 		giftPanelAnim.SetTrigger("Hide");
 		timer = Random.Range(100, 140);
