@@ -140,7 +140,6 @@ namespace ReactorHost
             BuildIslands(maps);
             BuildWorld(gui);
 
-            stats.SCREENSHOTFILENAME = "en";
             Fill(stats, canvas);
             gui.TextFile = Resources.Load<TextAsset>("ChronoTexts");
             gui.canvasM = canvas.GetComponent<Canvas>();

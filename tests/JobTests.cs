@@ -510,7 +510,8 @@ namespace ReactorTests
         public void Job24_CloudBackup_SavesEvery30sAndOffersRestoreOnAnotherPhone()
         {
             Begin();
-            Stats.money = 777;
+            Stats.money = 778;
+            Build(0, (1, 2));
             Do("click MorePanel", "click SignIn", "wait 2");
             Assert.Equal("Cloud backup is active", Text("text"));
             Assert.Contains("Play Games: saved game MySaveGame written", Do("click CloseMorePanel", "wait 30"));
@@ -520,6 +521,7 @@ namespace ReactorTests
             Assert.Contains("777", Text("containingText"));
             Do("click CloudSaveOK", "wait 2");
             Assert.InRange(Stats.money, 777, 800);
+            Assert.Equal("WindTurbine 1,2", Buildings());
         }
 
         [Fact]

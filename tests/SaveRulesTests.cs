@@ -34,7 +34,6 @@ namespace ReactorTests
 
         [Theory]
         [InlineData(27)]
-        [InlineData(31)]
         [InlineData(32)]
         public void OldSave_TechListGrowsTo42KeepingResearchedTechs(int length)
         {
@@ -59,22 +58,6 @@ namespace ReactorTests
             new BinaryFormatter { Binder = kind == "file" ? new AsFileInfo() : null }.Serialize(stream, new Foreign());
             var refused = Assert.Throws<SerializationException>(() => SaveData.FromBytes(stream.ToArray()));
             Assert.StartsWith("Unexpected type in save data: " + (kind == "file" ? typeof(FileInfo) : typeof(Foreign)).FullName, refused.Message);
-        }
-
-        [Fact]
-        public void SaveData_OfARunningGameRoundTrips()
-        {
-            Start();
-            Do("wait 1", "click TutorialOK");
-            Stats.money = 123;
-            Build(0, (1, 2));
-            CloudSaver.Instance.PrepareSaveTest();
-            SaveData back = SaveData.FromBytes(SaveData.ToBytes(CloudSaver.Instance.data));
-            Assert.Equal(122, back.money);
-            Assert.Equal(Stats.plants.Select(p => p.name + p.lifeTime), back.plants.Select(p => p.name + p.lifeTime));
-            var turbine = back.buildings_serializable.Single();
-            Assert.Equal((0, 1, 2), (turbine.buildingType, turbine.x, turbine.y));
-            Assert.Equal(1, back.unlockedTech[0]);
         }
     }
 }

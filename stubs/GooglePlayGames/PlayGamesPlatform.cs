@@ -63,12 +63,6 @@ namespace GooglePlayGames
             }
             callback(true);
         }
-
-        // forgets the signed-in user and what was reported (the cloud folder stays)
-        public static void Reset()
-        {
-            instance = null;
-        }
     }
 
     class PlayGamesLocalUser : ILocalUser
@@ -76,11 +70,6 @@ namespace GooglePlayGames
         public string userName
         {
             get { return "Player"; }
-        }
-
-        public string id
-        {
-            get { return "player"; }
         }
 
         public bool authenticated { get; set; }

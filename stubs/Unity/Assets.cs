@@ -216,12 +216,6 @@ namespace UnityEngine
         {
             bools[name] = value;
         }
-
-        public bool GetBool(string name)
-        {
-            bool value;
-            return bools.TryGetValue(name, out value) && value;
-        }
     }
 
     // Objects the host registered (Engine.RegisterResource) first, else files shipped with the game

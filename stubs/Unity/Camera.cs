@@ -37,11 +37,6 @@ namespace UnityEngine
             get { return (float)Screen.width / Screen.height; }
         }
 
-        public int pixelWidth
-        {
-            get { return Screen.width; }
-        }
-
         public int pixelHeight
         {
             get { return Screen.height; }

@@ -19,7 +19,6 @@ namespace UnityEngine.SocialPlatforms
     public interface IUserProfile
     {
         string userName { get; }
-        string id { get; }
     }
 
     public interface ILocalUser : IUserProfile
@@ -34,6 +33,5 @@ namespace UnityEngine.SocialPlatforms.Impl
     public class UserProfile : IUserProfile
     {
         public string userName { get; set; }
-        public string id { get; set; }
     }
 }

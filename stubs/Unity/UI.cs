@@ -56,11 +56,6 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
-
         // Host-facing: a listener as a scene or prefab file would hold it (target object and the
         // name of a method without parameters).
         public void AddPersistentListener(Object target, string methodName)
