@@ -59,6 +59,15 @@ namespace ReactorHost
             return go;
         }
 
+        // a panel whose own scripts run while it is hidden: its animator shows its content by
+        // activating its children
+        public static void HiddenContent(GameObject panel)
+        {
+            panel.AddComponent<Animator>().showChildrenByActivation = true;
+            for (int i = 0; i < panel.transform.childCount; i++)
+                panel.transform.GetChild(i).gameObject.SetActive(false);
+        }
+
         // a UI element placed in the world: a world-space canvas holding an image of that size
         public static GameObject WorldUi(string name, Transform parent, Vector2 position, Vector2 size, bool active = true)
         {
@@ -146,5 +155,10 @@ namespace ReactorHost
         {
             component.GetType().GetField(field).SetValue(component, value);
         }
+    }
+
+    // the content of a scroll view: the player scrolls its buttons onto the screen
+    class ScrollContent : MonoBehaviour
+    {
     }
 }

@@ -106,6 +106,8 @@ namespace ReactorHost
             cameraObject.AddComponent<Camera>().orthographicSize = 231.26f;
             cameraObject.AddComponent<AudioSource>();
             var stats = cameraObject.AddComponent<StatsManager>();
+            // a new game keeps the scene's money: the first wind turbine's price, for the tutorial
+            stats.money = 1;
 
             canvas = UiObj("Canvas", null).transform;
             canvas.gameObject.AddComponent<Canvas>();
@@ -195,7 +197,8 @@ namespace ReactorHost
             gui.moneyGainTxt = Text("MoneyGain", hud);
             gui.researchGainTxt = Text("ResearchGain", hud);
             gui.messageText = Text("Message", hud);
-            gui.moreProductionTimerText = Text("MoreProductionTimer", hud);
+            // a production bonus that nothing in the game starts: its timer stays hidden
+            gui.moreProductionTimerText = Text("MoreProductionTimer", UiObj("MoreProduction", hud, false).transform);
             gui.buildModeButton = Button("BuildMode", hud, gui.BuildMode).gameObject;
             gui.sellButton = Button("SellPower", hud, gui.SellPower).gameObject;
             gui.showButtonsButton = Button("ShowAndHideButtons", hud, gui.ShowAndHideButtons).gameObject;
@@ -322,10 +325,11 @@ namespace ReactorHost
             Button("CloseResearchPanel", gui.researchPanel.transform, gui.ResearchPanel);
             // the price texts, declared in tech order from tech 1 on, each on its button
             var priceTexts = typeof(ResearchGUI).GetFields().Where(f => f.Name.EndsWith("PriceTxt")).ToList();
+            Transform list = UiObj("ResearchList", gui.researchPanel.transform).AddComponent<ScrollContent>().transform;
             for (int i = 0; i < 41; i++)
             {
                 int tech = i < researchButtonTechs.Length ? researchButtonTechs[i] : i + 1;
-                Button button = Button("UnlockTech" + tech, gui.researchPanel.transform, null);
+                Button button = Button("UnlockTech" + tech, list, null);
                 priceTexts[tech - 1].SetValue(research, Text(priceTexts[tech - 1].Name, button.transform));
                 button.onClick.AddListener(() => research.SetActualButton(button));
                 button.onClick.AddListener(() => research.UnlockTech(tech));
@@ -427,16 +431,16 @@ namespace ReactorHost
             cloudButton.button = Button("SignIn", cloudButton.transform, cloudButton.Authenticate);
             Fill(cloudButton, cloudButton.transform);
             var cloudPanel = UiObj("CloudSavePanel", canvas).AddComponent<CloudSavePanel>();
-            cloudPanel.gameObject.AddComponent<Animator>();
             Button("CloudSaveOK", cloudPanel.transform, cloudPanel.OKButtonClick);
             Button("CloudSaveHide", cloudPanel.transform, cloudPanel.HideCloudSavePanel);
             Fill(cloudPanel, cloudPanel.transform);
+            HiddenContent(cloudPanel.gameObject);
 
             // cross promotion
             var crossPromo = UiObj("CrossPromo", canvas).AddComponent<CrossPromo>();
-            crossPromo.gameObject.AddComponent<Animator>();
             Button("CrossPromoOK", crossPromo.transform, crossPromo.OKButtonClick);
             Button("CrossPromoHide", crossPromo.transform, crossPromo.HideCrossPromo);
+            HiddenContent(crossPromo.gameObject);
             var crossPromoButton = UiObj("CrossPromoButton", more).AddComponent<CrossPromoButton>();
             Button("ShowCrossPromo", crossPromoButton.transform, crossPromoButton.ShowCrossPromo);
 
@@ -534,9 +538,9 @@ namespace ReactorHost
             // dragon
             GameObject dragonObject = Tile("Dragon", null, new Vector2(-112, 208));
             var dragon = dragonObject.AddComponent<Dragon>();
-            dragon.newOfferPanel = WorldUi("DragonNewOffer", dragonObject.transform, new Vector2(-112, 248), new Vector2(32, 24));
+            dragon.newOfferPanel = WorldUi("DragonNewOffer", dragonObject.transform, new Vector2(-112, 224), new Vector2(32, 24));
             Button("DragonOffer", dragon.newOfferPanel.transform, dragon.ShowOffer);
-            dragon.noNewOfferPanel = WorldUi("DragonBubble", dragonObject.transform, new Vector2(-112, 248), new Vector2(64, 24));
+            dragon.noNewOfferPanel = WorldUi("DragonBubble", dragonObject.transform, new Vector2(-112, 224), new Vector2(64, 24));
             Text("DragonBubbleText", dragon.noNewOfferPanel.transform, "ZZZ...");
             dragon.actualOfferPanel = Panel("DragonOfferPanel", canvas);
             Transform dragonOffer = dragon.actualOfferPanel.transform;
@@ -563,7 +567,8 @@ namespace ReactorHost
             notify.notificationsTopPoint = UiObj("NotificationsTop", hud).transform;
             notify.notificationsTopPoint.position = new Vector2(1000, 1700);
             notify.notificationsStartPoint = UiObj("NotificationsStart", hud).transform;
-            notify.notificationsStartPoint.position = new Vector2(1000, 1400);
+            // icons slide in from above the screen
+            notify.notificationsStartPoint.position = new Vector2(1000, 2100);
             notify.notificationsAnimationTime = 0.3f;
             notify.canvasScaler = canvas.GetComponent<CanvasScaler>();
             GameObject icon = Engine.MakePrefab(UiObj("NotificationIcon", null));
@@ -595,7 +600,7 @@ namespace ReactorHost
             tutorial.upgradesButton = gui.UpgradeButton.transform;
             tutorial.researchButton = gui.ResearchButton.transform;
             tutorial.upgradeTurbineLifetimeButton = Child(gui.upgradePanel, "WindTurbineLifeTime");
-            tutorial.unlockResearchCenterButton = Child(gui.researchPanel, "UnlockTech1");
+            tutorial.unlockResearchCenterButton = Child(Child(gui.researchPanel, "ResearchList").gameObject, "UnlockTech1");
 
             Obj("FPS").AddComponent<FPS>();
             Obj("PerformanceTest").AddComponent<PerformanceTest>();

@@ -47,7 +47,7 @@ namespace ReactorTests
             Start();
             Do("wait 1", "click TutorialOK", "wait 61", "pause 30");
             Assert.DoesNotContain("ChronoPanel", Seen("open"));
-            Assert.Equal(0, Stats.money);
+            Assert.Equal(1, Stats.money);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace ReactorTests
         {
             Start(SystemLanguage.Arabic);
             Do("wait 2");
-            Assert.StartsWith("power 0.00/200.00, money 0.00, research 0.00", Seen("HUD"));
+            Assert.StartsWith("power 0.00/200.00, money 1.00, research 0.00", Seen("HUD"));
             Assert.Equal("ar", StatsManager.languageCode);
             Assert.Equal("ar", PlayerPrefs.GetString("default_language"));
             Assert.Equal(StatsManager.languageManager.GetTextValue("TUTORIAL_0"), Text("TutorialText"));
@@ -316,6 +316,7 @@ namespace ReactorTests
             Assert.Equal(GameGUI.Instance.IntegerSystem(Stats.lastAddedOfflineMoney, true), Text("ChronoMoney"));
             string special = Text("ChronoSpecial");
             Assert.Contains(Resources.Load<TextAsset>("ChronoTexts").text.Split('\n'), l => l.Length > 0 && special == "... " + l);
+            Assert.Null(Text("MoreProductionTimer"));
             Do("click AddChronoData");
             Assert.DoesNotContain("ChronoPanel", Seen("open"));
             Do("wait 60", "pause 7200");
@@ -347,8 +348,8 @@ namespace ReactorTests
             Assert.Contains("GiftPanel", Seen("open"));
             Assert.Equal("play, a panel is open", Seen("mode"));
             Do("click Gift", "wait 1");
-            Assert.InRange(Stats.money, 150, 300);
-            Assert.Equal("+" + GameGUI.Instance.IntegerSystem(Stats.money, true), Text("Prize"));
+            Assert.InRange(Stats.money, 151, 301);
+            Assert.Equal("+" + GameGUI.Instance.IntegerSystem(Stats.money - 1, true), Text("Prize"));
             Do("click GiftClose", "wait 1");
             Assert.DoesNotContain("GiftPanel", Seen("open"));
             Assert.Equal("play", Seen("mode"));
@@ -484,7 +485,7 @@ namespace ReactorTests
             Assert.Equal(1, PlayerPrefs.GetInt("prestidge"));
             Assert.Equal(4, Stats.prestidgeMultiplier);
             Assert.Equal(2, Stats.windTurbine.powerProduction);
-            Assert.Equal(0, Stats.money);
+            Assert.Equal(1, Stats.money);
             Assert.Equal("", Buildings());
             Assert.Equal(new[] { 0, 1 }, MapUnlockSystem.Instance.unlockedAreas.Take(2));
             Assert.Equal(0, ResearchGUI.Instance.unlockedTech[1]);
@@ -512,6 +513,7 @@ namespace ReactorTests
             Begin();
             Stats.money = 778;
             Build(0, (1, 2));
+            Assert.Contains("cannot be clicked", Do("click CloudSaveOK"));
             Do("click MorePanel", "click SignIn", "wait 2");
             Assert.Equal("Cloud backup is active", Text("text"));
             Assert.Contains("Play Games: saved game MySaveGame written", Do("click CloseMorePanel", "wait 30"));
@@ -595,13 +597,13 @@ namespace ReactorTests
         {
             Begin();
             Do("wait 606");
-            Assert.Equal("2 Gift at y 1700, 3 Rate at y 1550, 4 IAP at y 1400", Seen("notification icons"));
+            Assert.Equal("1 Gift at y 1700, 2 Rate at y 1550, 3 IAP at y 1400", Seen("notification icons"));
             var icons = Engine.SceneObjects().Select(g => g.GetComponent<NotifyIcon>()).Where(i => i != null && i.transform.GetChild(0).GetComponent<UnityEngine.UI.Image>().sprite != null).ToList();
             Assert.All(icons, i => Assert.Contains("notify", i.GetComponent<Animator>().triggers));
             ClickIcon("Rate");
             Do("wait 1");
             Assert.Contains("RateUsPanel", Seen("open"));
-            Assert.Equal("2 Gift at y 1700, 3 IAP at y 1550", Seen("notification icons"));
+            Assert.Equal("1 Gift at y 1700, 2 IAP at y 1550", Seen("notification icons"));
         }
 
         [Fact]
@@ -632,6 +634,7 @@ namespace ReactorTests
         public void Job32_LinksAndPanels_OpenMailTwitterStoreAndCrossPromo()
         {
             Begin();
+            Assert.Contains("cannot be clicked", Do("click CrossPromoOK"));
             Do("click MorePanel", "click ContactButton");
             Assert.DoesNotContain("MorePanel", Seen("open"));
             Do("click MailAZ", "click TwitterAZ", "click TwitterLORVIVIO", "click ContactCloseButton", "wait 1");
@@ -671,22 +674,25 @@ namespace ReactorTests
             };
             Do("click TutorialOK", "wait 1");
             see();
-            Stats.money = 300;
-            Do("click BuildMode", "click ChooseBuilding0", Tap(0, 0), "click PlaceBuilding", "wait 1");
+            // the starting money pays the first turbine; selling its power pays the rest
+            Do("click BuildMode", "click ChooseBuilding0", Tap(0, 1), "click PlaceBuilding", "wait 1");
             see();
-            Do("wait 6");
+            Do("wait 5");
             see();
-            Do(Tap(0, 0), "wait 6");
+            Do("click SellPower", "wait 1");
+            see();
+            Do(Tap(0, 1), "wait 6");
             see();
             Do("click TutorialOK", "wait 1");
             see();
-            Do("click UpgradePanel", "click WindTurbineLifeTime", "click CloseUpgradePanel", "wait 16");
+            Do("click UpgradePanel", "click WindTurbineLifeTime", "click CloseUpgradePanel");
+            Do(Tap(0, 1), "wait 11", "click SellPower", Tap(0, 1), "wait 11", "click SellPower", "wait 1");
             see();
             Research(1);
             Do("wait 2");
             see();
             Do("click TutorialOK", "wait 1");
-            Assert.Equal(new[] { 0, 1, 2, 4, 5, 6, 7, 8 }.Select(i => StatsManager.languageManager.GetTextValue("TUTORIAL_" + i)), seen);
+            Assert.Equal(Enumerable.Range(0, 9).Select(i => StatsManager.languageManager.GetTextValue("TUTORIAL_" + i)), seen);
             Assert.Null(Text("TutorialText"));
         }
 

@@ -181,10 +181,13 @@ namespace UnityEngine
     }
 
     // Records triggers and bools; its clips are missing. With showByActivation set (by the host), the
-    // triggers "Show"/"Open" activate its object and "Hide"/"Exit" deactivate it.
+    // triggers "Show"/"Open" activate its object and "Hide"/"Exit" deactivate it; with
+    // showChildrenByActivation they do that to its children, and its own object's scripts run on.
     public sealed class Animator : Behaviour
     {
         public bool showByActivation;
+
+        public bool showChildrenByActivation;
 
         [NonSerialized]
         public List<string> triggers = new List<string>();
@@ -198,17 +201,21 @@ namespace UnityEngine
         {
             triggers.Add(name);
             lastTrigger = name;
-            if (!showByActivation)
+            bool show = name == "Show" || name == "Open";
+            if (!show && name != "Hide" && name != "Exit")
             {
                 return;
             }
-            if (name == "Show" || name == "Open")
+            if (showByActivation)
             {
-                gameObject.SetActive(true);
+                gameObject.SetActive(show);
             }
-            else if (name == "Hide" || name == "Exit")
+            else if (showChildrenByActivation)
             {
-                gameObject.SetActive(false);
+                for (int i = 0; i < transform.childCount; i++)
+                {
+                    transform.GetChild(i).gameObject.SetActive(show);
+                }
             }
         }
 

@@ -24,8 +24,8 @@
 //   Engine.Output (TextWriter, Console.Out)        where everything of the stand-in prints
 //   Input.SetTouches(params Touch[]), Input.PressKey(KeyCode), Input.mousePosition (settable)
 //   Application.systemLanguage (settable), Application.openedUrls, Application.quitRequested
-//   AudioSource.playedClips, Animator.showByActivation / triggers / lastTrigger,
-//   GL.verticesLastFrame, GUI.labelsLastFrame, AndroidJavaObject.shareIntents
+//   AudioSource.playedClips, Animator.showByActivation / showChildrenByActivation / triggers /
+//   lastTrigger, GL.verticesLastFrame, GUI.labelsLastFrame, AndroidJavaObject.shareIntents
 //   UnityEvent.AddPersistentListener(Object target, string methodName) (a listener Instantiate remaps)
 //
 // Decisions:
