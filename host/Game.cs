@@ -98,7 +98,7 @@ namespace ReactorHost
 
         void Click(string name, int nth)
         {
-            Button button = Reachable(name).Skip(nth - 1).FirstOrDefault();
+            Button button = Reachable().Where(b => b.name == name).Skip(nth - 1).FirstOrDefault();
             if (button == null || !Engine.Click(button))
                 Engine.Output.WriteLine("(" + name + " cannot be clicked now)");
             Engine.Step();
@@ -109,10 +109,10 @@ namespace ReactorHost
             return Engine.SceneObjects().Select(g => g.GetComponent<Button>()).Where(b => b != null);
         }
 
-        // the shown buttons of that name whose centre is on the screen, where a finger reaches them
-        static IEnumerable<Button> Reachable(string name)
+        // the shown buttons whose centre is on the screen, where a finger reaches them
+        static IEnumerable<Button> Reachable()
         {
-            return Buttons().Where(b => b.name == name && b.gameObject.activeInHierarchy && OnScreen(b.transform));
+            return Buttons().Where(b => b.gameObject.activeInHierarchy && OnScreen(b.transform));
         }
 
         // a point of a world-space canvas is seen through the camera, one of the screen's canvas as it is;
@@ -120,14 +120,14 @@ namespace ReactorHost
         static bool OnScreen(Transform transform)
         {
             Vector3 point = transform.position;
-            Transform t = transform;
-            while (t != null && t.GetComponent<Canvas>() == null)
+            Canvas canvas = null;
+            for (Transform t = transform; t != null && canvas == null; t = t.parent)
             {
                 if (t.GetComponent<ScrollContent>() != null)
                     return true;
-                t = t.parent;
+                canvas = t.GetComponent<Canvas>();
             }
-            if (t != null && t.GetComponent<Canvas>().renderMode == RenderMode.WorldSpace)
+            if (canvas != null && canvas.renderMode == RenderMode.WorldSpace)
                 point = Camera.main.WorldToScreenPoint(point);
             return point.x >= 0 && point.x <= Screen.width && point.y >= 0 && point.y <= Screen.height;
         }
@@ -209,7 +209,7 @@ namespace ReactorHost
                 .Select(b => b.GetType().Name + " (" + b.x + "," + b.y + ")" + (b.lifetime > 0 || b is WindTurbine || b.GetComponent<UniversalPlantManager>() != null ? " life " + b.lifetime : ""));
             text.AppendLine("buildings: " + string.Join(", ", buildings.DefaultIfEmpty("-")));
             // the number is the one `click NotificationIcon(Clone) N` takes
-            var icons = Reachable("NotificationIcon(Clone)").Select((b, i) => (i + 1) + " " + b.GetComponent<NotifyIcon>().notifyType + " at y " + b.transform.position.y.ToString("F0", CultureInfo.InvariantCulture));
+            var icons = Reachable().Where(b => b.name == "NotificationIcon(Clone)").Select((b, i) => (i + 1) + " " + b.GetComponent<NotifyIcon>().notifyType + " at y " + b.transform.position.y.ToString("F0", CultureInfo.InvariantCulture));
             text.AppendLine("notification icons: " + string.Join(", ", icons.DefaultIfEmpty("-")));
             var flag = UnityEngine.Object.FindObjectOfType<FlagImageManager>();
             text.AppendLine("sound " + (gui.soundIcon.activeSelf ? "on" : "off") + ", language " + StatsManager.languageManager.CurrentlyLoadedCulture.nativeName
@@ -217,7 +217,7 @@ namespace ReactorHost
             Ship ship = UnityEngine.Object.FindObjectOfType<Ship>();
             text.AppendLine("ship: " + (ship != null ? ship.transform.position.ToString() : "-"));
             text.AppendLine("labels: " + string.Join(", ", UnityEngine.GUI.labelsLastFrame.DefaultIfEmpty("-")) + "; grid line vertices: " + GL.verticesLastFrame);
-            text.AppendLine("buttons: " + string.Join(", ", Buttons().Where(b => b.gameObject.activeInHierarchy && b.interactable && OnScreen(b.transform)).Select(b => b.name).Distinct()));
+            text.AppendLine("buttons: " + string.Join(", ", Reachable().Where(b => b.interactable).Select(b => b.name).Distinct()));
             text.AppendLine("texts:");
             foreach (GameObject go in Engine.SceneObjects())
             {
