@@ -263,6 +263,12 @@ namespace ReactorTests
             Assert.Equal("Small generator", Text("genTitleTxt"));
             Assert.Equal("10.00", Text("genEffTxt"));
             Assert.Equal("1", Text("genConPPTxt"));
+            // a second generator deleted again no longer counts for the plant
+            Do("click InfoWindowClose");
+            Build(13, (-1, 1));
+            Do("click DeleteMode", Tap(-1, 1), "click DeleteBuildings", "wait 2", Tap(0, 1));
+            Assert.Equal("1", Text("ppConGenTxt"));
+            Assert.Equal("10.00", Text("ppGenEffTxt"));
         }
 
         [Fact]

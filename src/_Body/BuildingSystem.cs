@@ -702,7 +702,7 @@ public class BuildingSystem : MonoBehaviour
         #endregion
 
         #region Editor
-#if UNITY_EDITOR
+#if UNITY_EDITOR || UNITY_STANDALONE_WIN
         if (Input.GetMouseButtonDown(0))
         {
             cameraStartPoint = Input.mousePosition;
@@ -862,7 +862,9 @@ public class BuildingSystem : MonoBehaviour
             {
                 if (buildingsPos[new Vector2(i, j)] != null)
                 {
-                    Destroy(buildingsPos[new Vector2(i, j)]);
+                    GameData.data.buildingsScripts.Remove(buildingsPos[new Vector2(i, j)]);
+                    Destroy(buildingsPos[new Vector2(i, j)].gameObject);
+                    buildingsPos[new Vector2(i, j)] = null;
                 }
             }
         }

@@ -10,8 +10,8 @@ public class DrawLines : MonoBehaviour {
 
 	void OnPostRender() {
 		if(Reactor.GUI.Instance.buildMode) {
-			GL.Begin(GL.LINES);
 			lineMat.SetPass(0);
+			GL.Begin(GL.LINES);
 			GL.Color(lineColor);
 			for(float i = -32 * 50; i < 1800; i += 32) {
 				GL.Vertex3(-32 * 50, i, 0);

@@ -30,6 +30,11 @@ public class UniversalPlantManager : MonoBehaviour
         int posY = ((int)transform.position.y + 16) / 32;
 
         generatorsAmount = 0;
+        for (int i = 0; i < 4; i++)
+        {
+            generators[i] = null;
+            genEffectiveness[i] = 0;
+        }
 
         // sprawdzenie generatorow na pozycjach (+1,0) (-1,0) (0,+1) (0,-1) w ten sposob zaczynajac od generatora po prawej czeksujac w ory zgodnym do ruchu wskazowek zegara
         // dodanie generatora do listy, jak go brak to wyglada to tak <null>

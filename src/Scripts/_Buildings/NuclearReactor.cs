@@ -100,8 +100,8 @@ public class NuclearReactor : Building {
                         generator.GetComponent<Generator1>().AddHeat(StatsManager.Instance.nuclearReactor.heatProduction / plantManager.generatorsAmount, this.gameObject);
                     }
                 }
-                UpdateLifeBar();		// Update lifebar of the reactor
                 lifetime--;				// Lifetime system
+                UpdateLifeBar();		// Update lifebar of the reactor
                 yield return new WaitForSeconds(1);   // wait tick time
                 plantManager.CheckPositions();  //update plant
             }

@@ -90,8 +90,8 @@ public class RemoveObstaclesWindow : MonoBehaviour
     public void ShowMountainsWindow(Vector2 coordinates, GameObject tile, Vector2 windowPosition)
     {
         currentCoordinates = coordinates;
-        actualInstPositionX = ((int) currentCoordinates.x + 16) / 32;
-        actualInstPositionY = ((int) currentCoordinates.y + 16) / 32;
+        actualInstPositionX = (int) Mathf.Floor((currentCoordinates.x + 16) / 32);
+        actualInstPositionY = (int) Mathf.Floor((currentCoordinates.y + 16) / 32);
         actualInstPositionX += 60;
         actualInstPositionY += 60;
         treesWindow = false;
@@ -131,8 +131,8 @@ public class RemoveObstaclesWindow : MonoBehaviour
     public void ShowTreesWindow(Vector2 coordinates, GameObject tile, Vector2 windowPosition)
     {
         currentCoordinates = coordinates;
-        actualInstPositionX = ((int) currentCoordinates.x + 16) / 32;
-        actualInstPositionY = ((int) currentCoordinates.y + 16) / 32;
+        actualInstPositionX = (int) Mathf.Floor((currentCoordinates.x + 16) / 32);
+        actualInstPositionY = (int) Mathf.Floor((currentCoordinates.y + 16) / 32);
         actualInstPositionX += 60;
         actualInstPositionY += 60;
         treesWindow = true;

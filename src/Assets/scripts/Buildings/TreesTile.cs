@@ -14,8 +14,8 @@ public class TreesTile : MonoBehaviour
     private void Awake()
     {
         myCollider = GetComponent<Collider2D>();
-        cellX = ((int) transform.position.x + 16) / 32 + 60;
-        cellY = ((int) transform.position.y + 16) / 32 + 60;
+        cellX = (int) Mathf.Floor((transform.position.x + 16) / 32) + 60;
+        cellY = (int) Mathf.Floor((transform.position.y + 16) / 32) + 60;
         TouchEvents.OnTouch += OnTouch;
     }
 

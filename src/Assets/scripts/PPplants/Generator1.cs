@@ -42,6 +42,7 @@ public class Generator1 : Building {
 			if (hit && hit == gameObject.GetComponent<Collider2D>()){
 				if (!touchMoved){
 					if (!Reactor.GUI.Instance.buildMode && !Reactor.GUI.Instance.deleteMode){
+					actualHeatProducers.RemoveAll(producer => producer == null);
 					switch (generatorSize)
 					{
 					case "SmallGenerator":
