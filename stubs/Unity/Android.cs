@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): AndroidJavaObject and AndroidJavaClass. Answers
-// android.os.SystemClock.elapsedRealtime from the stand-in's device clock (Engine.DeviceClock) and
-// records the share intent; any other Java object does nothing. Plain replacement that lets the
-// game's scripts run without Unity; it renders nothing.
+// android.os.SystemClock.elapsedRealtime from the stand-in's device clock (Engine.DeviceClock), refuses
+// to construct SystemClock as a device does, and records the share intent; any other Java object does
+// nothing. Plain replacement that lets the game's scripts run without Unity; it renders nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,6 +19,11 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className, params object[] args)
         {
+            // as on a device: android.os.SystemClock has no public constructor, only static methods
+            if (className == "android.os.SystemClock" && !(this is AndroidJavaClass))
+            {
+                throw new AndroidJavaException("java.lang.NoSuchMethodError: no constructor of android.os.SystemClock");
+            }
             this.className = className;
         }
 
@@ -116,6 +121,13 @@ namespace UnityEngine
                 return (T)(object)new AndroidJavaObject("java.lang.Object");
             }
             return default(T);
+        }
+    }
+
+    public class AndroidJavaException : System.Exception
+    {
+        public AndroidJavaException(string message) : base(message)
+        {
         }
     }
 

@@ -183,7 +183,7 @@ public class CloudSaver : MonoBehaviour
                 };
                 Action<SavedGameRequestStatus, byte[]> readBinaryCallback = (SavedGameRequestStatus status, byte[] data) =>
                 {
-
+                    WriteSaveGame(currentGame, SaveData.ToBytes(this.data), writeCallback);
                 };
                 Action<SavedGameRequestStatus, ISavedGameMetadata> readCallback = (SavedGameRequestStatus status, ISavedGameMetadata game) =>
                 {
@@ -196,7 +196,6 @@ public class CloudSaver : MonoBehaviour
 
                 PrepareSaveDataForWrite(data);
                 ReadSaveGame("MySaveGame", readCallback);
-                WriteSaveGame(currentGame, SaveData.ToBytes(data), writeCallback);
 
                 lastSaveDate = DateTime.Now;
             }
@@ -290,7 +289,6 @@ public class CloudSaver : MonoBehaviour
                 {
                     if (status != SelectUIStatus.SavedGameSelected)
                     {
-                        ShowSaveSystemUI(user, callback);
                         return;
                     }
                     if (callback != null)

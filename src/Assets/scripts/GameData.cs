@@ -37,8 +37,8 @@ public class GameData : MonoBehaviour {
 			}
 		}
 				
-		resBuildingPos = buildingPos;
-		resBuildingLifeTime = buildingLifeTime;
+		resBuildingPos = (int[,])buildingPos.Clone();
+		resBuildingLifeTime = (double[,])buildingLifeTime.Clone();
 		
 		if (PlayerPrefs.GetInt("prestidge_load", 0) == 1){//wczytajemy stan z resetu
 			ResetLoad();
@@ -48,8 +48,8 @@ public class GameData : MonoBehaviour {
 	}
 
 	public void ResetBuildingPos(){
-		buildingPos = resBuildingPos;
-		buildingLifeTime = resBuildingLifeTime;
+		buildingPos = (int[,])resBuildingPos.Clone();
+		buildingLifeTime = (double[,])resBuildingLifeTime.Clone();
 	}
 
 	public void NewSave(){

@@ -6,7 +6,7 @@ public class IdleTimer : MonoBehaviour
     private static double GetAndroidElapsedRealtime()
     {
         //Get the android system clock
-        AndroidJavaObject sysClass = new AndroidJavaObject("android.os.SystemClock");
+        AndroidJavaClass sysClass = new AndroidJavaClass("android.os.SystemClock");
 
         //Return the time elapsed since the last boot in seconds
         long realtime = sysClass.CallStatic<long>("elapsedRealtime") / 1000;

@@ -40,6 +40,7 @@ public class SaveScreenshot : MonoBehaviour {
 		screenTexture.ReadPixels (new Rect (0f, 0f, Screen.width, Screen.height), 0, 0);
 		screenTexture.Apply ();
 		byte[] dataToSave = screenTexture.EncodeToPNG ();
+		Destroy (screenTexture);
 		string destination = Path.Combine (Application.persistentDataPath, DateTime.Now.ToString ("yyyy-MM-dd-HHmmss") + ".png");
 		File.WriteAllBytes (destination, dataToSave);
 
