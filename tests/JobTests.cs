@@ -168,8 +168,10 @@ namespace ReactorTests
         [Fact]
         public void Job09_Upgrades_EachRaisesLevelAndStatForItsPriceOrSoundsWrong()
         {
-            Begin();
-            Do("click UpgradePanel");
+            Start();
+            // opened before its texts are set up, the panel is filled once they are
+            Do("click UpgradePanel", "wait 1");
+            Assert.Equal("250.00", Text("turbinePrice1Text"));
             Stats.money = 100;
             Do("click WindTurbineLifeTime");
             Assert.Equal(85, Stats.money);

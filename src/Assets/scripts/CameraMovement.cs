@@ -3,7 +3,7 @@ using UnityEngine;
 public class CameraMovement : MonoBehaviour
 {
     //Private Floats
-    float minMoveDistance = Screen.width / 50;
+    float minMoveDistance;
 
     //Private Vectors
     Vector3 worldStartPoint;
@@ -26,6 +26,7 @@ public class CameraMovement : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
+        minMoveDistance = Screen.width / 50;
         zoomed = true;
         Camera.main.orthographicSize = 231.26f;
     }

@@ -33,6 +33,12 @@ public class ChangeFont : MonoBehaviour
         Instance_OnChangeLanguage(SmartLocalization.LanguageManager.Instance);
     }
 
+    void OnDestroy()
+    {
+        if (SmartLocalization.LanguageManager.HasInstance)
+            SmartLocalization.LanguageManager.Instance.OnChangeLanguage -= Instance_OnChangeLanguage;
+    }
+
     void Instance_OnChangeLanguage(SmartLocalization.LanguageManager thisLanguageManager)
     {
         if(text == null)

@@ -16,6 +16,11 @@ public class FixArabicPriceText : MonoBehaviour {
 			SmartLocalization.LanguageManager.Instance.OnChangeLanguage += OnChangeLanguage;
 	}
 
+	void OnDestroy() {
+		if(SmartLocalization.LanguageManager.HasInstance)
+			SmartLocalization.LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
+	}
+
 	void OnChangeLanguage(SmartLocalization.LanguageManager languageManager) {
 		SetUpText();
 	}

@@ -392,7 +392,7 @@ public class StatsPanel : MonoBehaviour {
             string.Format(STRING_STATS_TOTALPRODUCTION, IntegerSystem(resCenAmt * StatsManager.Instance.smallResearchCenter.resPointsProduction,true));
 
         rCen2LvlTxt.text =
-            string.Format(STRING_STATS_LVL, IntegerSystem(StatsManager.Instance.smallResearchCenter.productionlvl,true));
+            string.Format(STRING_STATS_LVL, IntegerSystem(StatsManager.Instance.bigResearchCenter.productionlvl,true));
         rCen2Prod.text = 
             string.Format(STRING_STATS_PRODUCTION,IntegerSystem(StatsManager.Instance.bigResearchCenter.resPointsProduction,true));
         rCen2AmoTxt.text =
@@ -401,7 +401,7 @@ public class StatsPanel : MonoBehaviour {
             string.Format(STRING_STATS_TOTALPRODUCTION, IntegerSystem(bigResCenAmt * StatsManager.Instance.bigResearchCenter.resPointsProduction,true));
 
         rCen3LvlTxt.text =
-            string.Format(STRING_STATS_LVL, IntegerSystem(StatsManager.Instance.smallResearchCenter.productionlvl,true));
+            string.Format(STRING_STATS_LVL, IntegerSystem(StatsManager.Instance.theBiggestResearchCenter.productionlvl,true));
         rCen3Prod.text =
             string.Format(STRING_STATS_PRODUCTION, IntegerSystem(StatsManager.Instance.theBiggestResearchCenter.resPointsProduction,true));
         rCen3AmoTxt.text =
@@ -893,21 +893,21 @@ public class StatsPanel : MonoBehaviour {
                                                                                                         if (number < 1E+75)
                                                                                                         {
                                                                                                             tempDouble = number / (double)1E+72;
-                                                                                                            textToDisplay = "AS";
+                                                                                                            textToDisplay = "AT";
                                                                                                         }
                                                                                                         else
                                                                                                         {
                                                                                                             if (number < 1E+78)
                                                                                                             {
                                                                                                                 tempDouble = number / (double)1E+75;
-                                                                                                                textToDisplay = "AT";
+                                                                                                                textToDisplay = "AU";
                                                                                                             }
                                                                                                             else
                                                                                                             {
                                                                                                                 if (number < 1E+81)
                                                                                                                 {
                                                                                                                     tempDouble = number / (double)1E+78;
-                                                                                                                    textToDisplay = "AQ";
+                                                                                                                    textToDisplay = "AV";
                                                                                                                 }
                                                                                                                 else
                                                                                                                 {

@@ -43,11 +43,11 @@ public class UpgradeGUI : MonoBehaviour
 
 		yield return new WaitForSeconds (0.75f);
 
+		_setup = true;
+
 		SetupLocalizedText ();
 
 		StatsManager.languageManager.OnChangeLanguage += SetupLocalizedText;
-
-		_setup = true;
 	}
 
 	public void WindTurbineProduction()

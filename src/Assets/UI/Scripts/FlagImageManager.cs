@@ -15,6 +15,11 @@ public class FlagImageManager : MonoBehaviour {
 		OnChangeLanguage(LanguageManager.Instance);
 	}
 
+	void OnDestroy() {
+		if(LanguageManager.HasInstance)
+			LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
+	}
+
 	void OnChangeLanguage(LanguageManager languageManager) {
 		if(image != null) {
 			image.sprite = Resources.Load<Sprite>("flags/" + LanguageManager.Instance.CurrentlyLoadedCulture.languageCode);

@@ -838,19 +838,19 @@ namespace Reactor
             if (number < 1.0 * Math.Pow(10, 75))
             {
                 tempDouble = number / (1.0 * Math.Pow(10, 72));
-                textToDisplay = "AS";
+                textToDisplay = "AT";
             }
             else
             if (number < 1.0 * Math.Pow(10, 78))
             {
                 tempDouble = number / (1.0 * Math.Pow(10, 75));
-                textToDisplay = "AT";
+                textToDisplay = "AU";
             }
             else
             if (number < 1.0 * Math.Pow(10, 81))
             {
                 tempDouble = number / (1.0 * Math.Pow(10, 78));
-                textToDisplay = "AQ";
+                textToDisplay = "AV";
             }
             else
             if (number < 1.0 * Math.Pow(10, 84))

@@ -59,7 +59,7 @@ public class GiftSystem : MonoBehaviour {
 		}
 
 		float minutes = Mathf.Floor(timer / 60);
-		float seconds = timer % 60;
+		float seconds = Mathf.Floor(timer % 60);
 		counter1Txt.text = minutes.ToString("00")+":"+seconds.ToString("00");
 
 		if (Reactor.GUI.Instance.currentMoneyGain > maxGain){
