@@ -41,47 +41,55 @@ namespace ReactorHost
             if (words.Length == 0 || words[0].StartsWith("#"))
                 return true;
             Engine.Output.WriteLine("> " + line.Trim());
-            switch (words[0])
+            // a command without its words, or with a word that is no number, is no command
+            try
             {
-                case "click":
-                    Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
-                    return true;
-                case "tap":
-                    Touch(World(words, 1));
-                    Touch(World(words, 1), TouchPhase.Ended);
-                    Release();
-                    return true;
-                case "drag":
-                    Drag(World(words, 1), World(words, 3));
-                    return true;
-                case "swipe":
-                    Swipe(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4]));
-                    return true;
-                case "pinch":
-                    Pinch(Number(words[1]));
-                    return true;
-                case "key":
-                    if (words[1] != "escape")
+                switch (words[0])
+                {
+                    case "click":
+                        Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
+                        return true;
+                    case "tap":
+                        Touch(World(words, 1));
+                        Touch(World(words, 1), TouchPhase.Ended);
+                        Release();
+                        return true;
+                    case "drag":
+                        Drag(World(words, 1), World(words, 3));
+                        return true;
+                    case "swipe":
+                        Swipe(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4]));
+                        return true;
+                    case "pinch":
+                        Pinch(Number(words[1]));
+                        return true;
+                    case "key":
+                        if (words[1] != "escape")
+                            return false;
+                        Input.PressKey(KeyCode.Escape);
+                        Engine.Step();
+                        return true;
+                    case "wait":
+                        Engine.Run(Number(words[1]));
+                        return true;
+                    case "pause":
+                        Engine.Pause(Number(words[1]));
+                        Engine.Step();
+                        return true;
+                    case "show":
+                        Engine.Output.Write(Show());
+                        return true;
+                    case "quit":
+                        Engine.Quit();
+                        return true;
+                    default:
+                        Engine.Output.WriteLine("unknown command: " + words[0]);
                         return false;
-                    Input.PressKey(KeyCode.Escape);
-                    Engine.Step();
-                    return true;
-                case "wait":
-                    Engine.Run(Number(words[1]));
-                    return true;
-                case "pause":
-                    Engine.Pause(Number(words[1]));
-                    Engine.Step();
-                    return true;
-                case "show":
-                    Engine.Output.Write(Show());
-                    return true;
-                case "quit":
-                    Engine.Quit();
-                    return true;
-                default:
-                    Engine.Output.WriteLine("unknown command: " + words[0]);
-                    return false;
+                }
+            }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
+            {
+                return false;
             }
         }
 
