@@ -22,7 +22,7 @@ namespace UnityEngine
             // as on a device: android.os.SystemClock has no public constructor, only static methods
             if (className == "android.os.SystemClock" && !(this is AndroidJavaClass))
             {
-                throw new AndroidJavaException("java.lang.NoSuchMethodError: no constructor of android.os.SystemClock");
+                throw new System.InvalidOperationException("java.lang.NoSuchMethodError: no constructor of android.os.SystemClock");
             }
             this.className = className;
         }
@@ -121,13 +121,6 @@ namespace UnityEngine
                 return (T)(object)new AndroidJavaObject("java.lang.Object");
             }
             return default(T);
-        }
-    }
-
-    public class AndroidJavaException : System.Exception
-    {
-        public AndroidJavaException(string message) : base(message)
-        {
         }
     }
 
