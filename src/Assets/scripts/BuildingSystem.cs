@@ -217,14 +217,14 @@ public class BuildingSystem : MonoBehaviour
         if (PlayerPrefs.HasKey("newData"))
         {
             GameData.data.buildingsScripts.Clear();
-            foreach (BuildingSerializable beech in GameData.data.newData.buildingsSerializable)
+            foreach (BuildingSerializable savedBuilding in GameData.data.newData.buildingsSerializable)
             {
-                Vector2 newBuildingPos = new Vector2((int)beech.x * 32 - 16, (int)beech.y * 32 - 16);
-                GameObject go = Instantiate(object_prefabs[(int)beech.buildingType], (Vector3)newBuildingPos, Quaternion.identity);
+                Vector2 newBuildingPos = new Vector2(savedBuilding.x * 32 - 16, savedBuilding.y * 32 - 16);
+                GameObject go = Instantiate(object_prefabs[savedBuilding.buildingType], newBuildingPos, Quaternion.identity);
                 Building b = go.GetComponent<Building>();
-                b.SetUp(beech.lifetime, beech.buildingType, beech.x, beech.y);
-                buildingsPos.Remove(new Vector2(beech.x, beech.y));
-                buildingsPos.Add(new Vector2(beech.x, beech.y), b);
+                b.SetUp(savedBuilding.lifetime, savedBuilding.buildingType, savedBuilding.x, savedBuilding.y);
+                buildingsPos.Remove(new Vector2(savedBuilding.x, savedBuilding.y));
+                buildingsPos.Add(new Vector2(savedBuilding.x, savedBuilding.y), b);
                 GameData.data.buildingsScripts.Add(b);
             }
         }

@@ -9,8 +9,8 @@ public class SolarPanel : Building {
     public Color inactiveColor;
     public Color activeColor;
 
-    private Vector2 a;
-    private Vector2 b;
+    private Vector2 emptyBarPosition;
+    private Vector2 fullBarPosition;
 
     private Vector2 barPosition;
     private Vector2 barScale;
@@ -32,8 +32,8 @@ public class SolarPanel : Building {
         plantManager = GetComponent<UniversalPlantManager>();
         spriteRenderer = GetComponent<SpriteRenderer>();
         lifetime = StatsManager.Instance.solarPanel.lifeTime;
-        a = new Vector2(-12.5f, -12.8f);
-        b = new Vector2(0f, -12.8f);
+        emptyBarPosition = new Vector2(-12.5f, -12.8f);
+        fullBarPosition = new Vector2(0f, -12.8f);
         myCollider = GetComponent<Collider2D>();
         TouchEvents.OnTouch += OnTouch;
     }
@@ -127,7 +127,7 @@ public class SolarPanel : Building {
     public void UpdateLifeBar()
     {
         lifeTimebarTimer = (float)lifetime / (float)StatsManager.Instance.solarPanel.lifeTime;
-        barPosition = Vector2.Lerp(a, b, lifeTimebarTimer);
+        barPosition = Vector2.Lerp(emptyBarPosition, fullBarPosition, lifeTimebarTimer);
         barScale = Vector2.Lerp(Vector2.up, Vector2.one, lifeTimebarTimer);
         lifeBar.transform.localPosition = barPosition;
         lifeBar.transform.localScale = barScale;

@@ -103,11 +103,11 @@ public class UFOReactor : Building
             if (lifetime > 0)
             {
                 spriteRenderer.color = activeColor;
-                foreach (var t in plantManager.generators)
+                foreach (var generator in plantManager.generators)
                 {
-                    if (t != null)
+                    if (generator != null)
                     {
-                        t.GetComponent<Generator1>().AddHeat(StatsManager.Instance.ufoReactor.heatProduction / plantManager.generatorsAmount, gameObject);  
+                        generator.GetComponent<Generator1>().AddHeat(StatsManager.Instance.ufoReactor.heatProduction / plantManager.generatorsAmount, gameObject);  
                     }
 
                 }

@@ -897,9 +897,9 @@ namespace Reactor
         void readTextFileLines()
         {
             var lines = TextFile.text.Split('\n');
-            foreach (var count in lines)
+            foreach (var line in lines)
             {
-                startTextList.Add(count);
+                startTextList.Add(line);
             }
         }
 

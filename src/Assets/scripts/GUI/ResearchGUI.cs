@@ -180,9 +180,9 @@ public class ResearchGUI : MonoBehaviour
         RecalculatePos();
     }
 
-    public void SetActualButton(Button gobject)
+    public void SetActualButton(Button button)
     {
-        actualButton = gobject;
+        actualButton = button;
     }
 
     private void RecalculatePos()

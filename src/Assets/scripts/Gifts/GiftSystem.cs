@@ -100,13 +100,13 @@ public class GiftSystem : MonoBehaviour {
 		Sound.Instance.SellSound();
 	
 		if (maxGain <= 20){
-			double i = Random.Range(150, 300);
-			prizeTxt.text = "+" + Reactor.GUI.Instance.IntegerSystem(i, true);
-			StatsManager.Instance.money += i;
+			double prize = Random.Range(150, 300);
+			prizeTxt.text = "+" + Reactor.GUI.Instance.IntegerSystem(prize, true);
+			StatsManager.Instance.money += prize;
 		}else{
-			double j = maxGain*Random.Range(20, 100);
-			prizeTxt.text = "+ " + Reactor.GUI.Instance.IntegerSystem(j, true);
-			StatsManager.Instance.money += j;
+			double prize = maxGain*Random.Range(20, 100);
+			prizeTxt.text = "+ " + Reactor.GUI.Instance.IntegerSystem(prize, true);
+			StatsManager.Instance.money += prize;
 		}
 	}
 
