@@ -195,7 +195,7 @@ public class BuildingSystem : MonoBehaviour
             if (GameData.data.buildingPos[((int)key.x) + 60, ((int)key.y) + 60] >= 0)
             {
                 Vector2 newBuildingPos = new Vector2((int)key.x * 32 - 16, (int)key.y * 32 - 16);
-                GameObject go = Instantiate(object_prefabs[GameData.data.buildingPos[(int)key.x + 60, (int)key.y + 60]], (Vector3)newBuildingPos, Quaternion.identity);
+                GameObject go = Instantiate(object_prefabs[GameData.data.buildingPos[(int)key.x + 60, (int)key.y + 60]], newBuildingPos, Quaternion.identity);
                 buildingsPos.Remove(key);
                 Building b = go.GetComponent<Building>();
                 b.x = (int)key.x;

@@ -65,8 +65,7 @@ public class SaveData
             bf.Binder = new SaveDataBinder();
             memStream.Write(data, 0, data.Length);
             memStream.Seek(0, SeekOrigin.Begin);
-            var obj = (SaveData)bf.Deserialize(memStream);
-            return obj;
+            return (SaveData)bf.Deserialize(memStream);
         }
     }
 

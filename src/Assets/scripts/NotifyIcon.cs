@@ -67,7 +67,7 @@ public class NotifyIcon : MonoBehaviour
 
     IEnumerator HideCoroutine()
     {
-        (transform.DOLocalMoveX(100, 0.3f, false)).SetEase(Ease.InBack);
+        transform.DOLocalMoveX(100, 0.3f).SetEase(Ease.InBack);
 
         yield return new WaitForSeconds(0.5f);
 

@@ -50,8 +50,7 @@ public class RoadSystem
         Vector3 dir = start.position - end.position;
         Vector3 perpVec = Vector3.Cross(dir, Vector3.up);
         perpVec.Normalize();
-        Vector3 offsetVec = offset * perpVec;
-        return offsetVec;
+        return offset * perpVec;
     }
 
     public Crossroad CrossroadByID(int crossroad_id)

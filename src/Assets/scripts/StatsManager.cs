@@ -366,7 +366,7 @@ public class StatsManager : MonoBehaviour {
 		powerConvertion = office1Amount * office1.powerConversion + office2Amount * office2.powerConversion + office3Amount * office3.powerConversion + office4Amount * office4.powerConversion + office5Amount * office5.powerConversion + office6Amount * office6.powerConversion + office7Amount * office7.powerConversion + office8Amount * office8.powerConversion;
 		powerConvertion += (powerConvertion * (octopusOfficeBonus / 100));
 
-		powerConvertion = powerConvertion += (powerConvertion * bannerBonus);
+		powerConvertion += (powerConvertion * bannerBonus);
 
 		if (power >= pwrCapacitance) {
 			if (!powerRed) {
@@ -399,10 +399,10 @@ public class StatsManager : MonoBehaviour {
 	#region SAVING_SYSTEM
 	public void SaveData ()
 	{
-		SavingScript.Instance.SaveDouble("Power", (power));
-		SavingScript.Instance.SaveDouble("Money", (money));
-		SavingScript.Instance.SaveDouble("ResPoints", (researchPoints));
-		SavingScript.Instance.SaveDouble("PwrCapacitance", (pwrCapacitance));
+		SavingScript.Instance.SaveDouble("Power", power);
+		SavingScript.Instance.SaveDouble("Money", money);
+		SavingScript.Instance.SaveDouble("ResPoints", researchPoints);
+		SavingScript.Instance.SaveDouble("PwrCapacitance", pwrCapacitance);
 
 
 		// SAVE BUILDINGS
@@ -410,52 +410,52 @@ public class StatsManager : MonoBehaviour {
 		{
 			SavingScript.Instance.SaveInt(plants[i].name + "_LifeTimeLvl", plants[i].LifeTimelvl);
 			SavingScript.Instance.SaveInt(plants[i].name + "_ProductionLvl", plants[i].productionlvl);
-			SavingScript.Instance.SaveDouble(plants[i].name + "_LifeTime", (plants[i].lifeTime));
-			SavingScript.Instance.SaveDouble(plants[i].name + "_PowerProduction", (plants[i].powerProduction));
-			SavingScript.Instance.SaveDouble(plants[i].name + "_HeatProduction", (plants[i].heatProduction));
+			SavingScript.Instance.SaveDouble(plants[i].name + "_LifeTime", plants[i].lifeTime);
+			SavingScript.Instance.SaveDouble(plants[i].name + "_PowerProduction", plants[i].powerProduction);
+			SavingScript.Instance.SaveDouble(plants[i].name + "_HeatProduction", plants[i].heatProduction);
 		}
 		for (int i = 0; i < generators.Count; i++)
 		{
 			SavingScript.Instance.SaveInt(generators[i].name + "_LifeTimeLvl", generators[i].LifeTimelvl);
 			SavingScript.Instance.SaveInt(generators[i].name + "_ProductionLvl", generators[i].productionlvl);
-			SavingScript.Instance.SaveDouble(generators[i].name + "_PowerProduction", (generators[i].heatConversion));
-			SavingScript.Instance.SaveDouble(generators[i].name + "_HeatProduction", (generators[i].heatCapacitance));
+			SavingScript.Instance.SaveDouble(generators[i].name + "_PowerProduction", generators[i].heatConversion);
+			SavingScript.Instance.SaveDouble(generators[i].name + "_HeatProduction", generators[i].heatCapacitance);
 		}
 
 		SavingScript.Instance.SaveInt("smallResearchCenter_ProductionLvl", smallResearchCenter.productionlvl);
-		SavingScript.Instance.SaveDouble("smallResearchCenter_ResPointsProduction", (smallResearchCenter.resPointsProduction));
+		SavingScript.Instance.SaveDouble("smallResearchCenter_ResPointsProduction", smallResearchCenter.resPointsProduction);
 
 		SavingScript.Instance.SaveInt("bigResearchCenter_ProductionLvl", bigResearchCenter.productionlvl);
-		SavingScript.Instance.SaveDouble("bigResearchCenter_ResPointsProduction", (bigResearchCenter.resPointsProduction));
+		SavingScript.Instance.SaveDouble("bigResearchCenter_ResPointsProduction", bigResearchCenter.resPointsProduction);
 
 		SavingScript.Instance.SaveInt("theBiggestResearchCenter_ProductionLvl", theBiggestResearchCenter.productionlvl);
-		SavingScript.Instance.SaveDouble("theBiggestResearchCenter_ResPointsProduction", (theBiggestResearchCenter.resPointsProduction));
+		SavingScript.Instance.SaveDouble("theBiggestResearchCenter_ResPointsProduction", theBiggestResearchCenter.resPointsProduction);
 
 		for (int i = 0; i < offices.Count; i++)
 		{
 			SavingScript.Instance.SaveInt(offices[i].name + "_ProductionLvl", offices[i].productionlvl);
-			SavingScript.Instance.SaveDouble(offices[i].name + "_PowerConversion", (offices[i].powerConversion));
+			SavingScript.Instance.SaveDouble(offices[i].name + "_PowerConversion", offices[i].powerConversion);
 		}
 
 		SavingScript.Instance.SaveInt("coalMine_ProductionLvl", coalMine.productionlvl);
-		SavingScript.Instance.SaveDouble("coalMine_ResProduction", (coalMine.resourcesProduction));
+		SavingScript.Instance.SaveDouble("coalMine_ResProduction", coalMine.resourcesProduction);
 
 		SavingScript.Instance.SaveInt("gasTank_ProductionLvl", gasTank.productionlvl);
-		SavingScript.Instance.SaveDouble("gasTank_ResProduction", (gasTank.resourcesProduction));
+		SavingScript.Instance.SaveDouble("gasTank_ResProduction", gasTank.resourcesProduction);
 
 		SavingScript.Instance.SaveInt("Battery_ProductionLvl", battery.productionlvl);
 		SavingScript.Instance.SaveDouble("Battery_Capacity", battery.Capacity);
 
 		//Save Gains
 		SaveCurrentMoneyGain();
-		SavingScript.Instance.SaveDouble("PowerGain", (GUI.Instance.currentPowerGain));
-		SavingScript.Instance.SaveDouble("ResearchGain", (GUI.Instance.currentResearchGain));
+		SavingScript.Instance.SaveDouble("PowerGain", GUI.Instance.currentPowerGain);
+		SavingScript.Instance.SaveDouble("ResearchGain", GUI.Instance.currentResearchGain);
 		//Save other stuff
-		SavingScript.Instance.SaveFloat("MoreProductionTimer", (moreProductionTimer));
+		SavingScript.Instance.SaveFloat("MoreProductionTimer", moreProductionTimer);
 		SavingScript.Instance.SaveFloat("MoneyCoef", moneyCoef);
-		SavingScript.Instance.SaveFloat("TeslaTimer", (teslaTimer));
-		SavingScript.Instance.SaveFloat("OctopusBonus", (octopusBonus));
-		SavingScript.Instance.SaveFloat("BannerBonus", (bannerBonus));
+		SavingScript.Instance.SaveFloat("TeslaTimer", teslaTimer);
+		SavingScript.Instance.SaveFloat("OctopusBonus", octopusBonus);
+		SavingScript.Instance.SaveFloat("BannerBonus", bannerBonus);
 
 		//Save Switchers
 		SavingScript.Instance.SaveInt("AutoReplaceSwitcher", autoReplacing ? 1 : 0);
@@ -485,13 +485,13 @@ public class StatsManager : MonoBehaviour {
 	}
 	public void LoadData ()
 	{
-		power = (SavingScript.Instance.LoadDouble("Power"));
-		money = (SavingScript.Instance.LoadDouble("Money"));
+		power = SavingScript.Instance.LoadDouble("Power");
+		money = SavingScript.Instance.LoadDouble("Money");
 		if(double.IsNaN(money)) {
 			money = 0;
 		}
-		researchPoints = (SavingScript.Instance.LoadDouble("ResPoints"));
-		pwrCapacitance = (SavingScript.Instance.LoadDouble("PwrCapacitance"));
+		researchPoints = SavingScript.Instance.LoadDouble("ResPoints");
+		pwrCapacitance = SavingScript.Instance.LoadDouble("PwrCapacitance");
 
 		if (researchPoints < 0) {
 			researchPoints = 0;
@@ -502,47 +502,47 @@ public class StatsManager : MonoBehaviour {
 		{
 			plants[i].LifeTimelvl = SavingScript.Instance.LoadInt(plants[i].name + "_LifeTimeLvl");
 			plants[i].productionlvl = SavingScript.Instance.LoadInt(plants[i].name + "_ProductionLvl");
-			plants[i].lifeTime = (SavingScript.Instance.LoadDouble(plants[i].name + "_LifeTime"));
-			plants[i].powerProduction = (SavingScript.Instance.LoadDouble(plants[i].name + "_PowerProduction"));
-			plants[i].heatProduction = (SavingScript.Instance.LoadDouble(plants[i].name + "_HeatProduction"));
+			plants[i].lifeTime = SavingScript.Instance.LoadDouble(plants[i].name + "_LifeTime");
+			plants[i].powerProduction = SavingScript.Instance.LoadDouble(plants[i].name + "_PowerProduction");
+			plants[i].heatProduction = SavingScript.Instance.LoadDouble(plants[i].name + "_HeatProduction");
 		}
 		for (int i = 0; i < generators.Count; i++)
 		{
 			generators[i].LifeTimelvl = SavingScript.Instance.LoadInt(generators[i].name + "_LifeTimeLvl");
 			generators[i].productionlvl = SavingScript.Instance.LoadInt(generators[i].name + "_ProductionLvl");
-			generators[i].heatConversion = (SavingScript.Instance.LoadDouble(generators[i].name + "_PowerProduction"));
-			generators[i].heatCapacitance = (SavingScript.Instance.LoadDouble(generators[i].name + "_HeatProduction"));
+			generators[i].heatConversion = SavingScript.Instance.LoadDouble(generators[i].name + "_PowerProduction");
+			generators[i].heatCapacitance = SavingScript.Instance.LoadDouble(generators[i].name + "_HeatProduction");
 		}
 
 		smallResearchCenter.productionlvl = SavingScript.Instance.LoadInt("smallResearchCenter_ProductionLvl");
-		smallResearchCenter.resPointsProduction = (SavingScript.Instance.LoadDouble("smallResearchCenter_ResPointsProduction"));
+		smallResearchCenter.resPointsProduction = SavingScript.Instance.LoadDouble("smallResearchCenter_ResPointsProduction");
 		bigResearchCenter.productionlvl = SavingScript.Instance.LoadInt("bigResearchCenter_ProductionLvl");
-		bigResearchCenter.resPointsProduction = (SavingScript.Instance.LoadDouble("bigResearchCenter_ResPointsProduction"));
+		bigResearchCenter.resPointsProduction = SavingScript.Instance.LoadDouble("bigResearchCenter_ResPointsProduction");
 		theBiggestResearchCenter.productionlvl = SavingScript.Instance.LoadInt("theBiggestResearchCenter_ProductionLvl");
-		theBiggestResearchCenter.resPointsProduction = (SavingScript.Instance.LoadDouble("theBiggestResearchCenter_ResPointsProduction"));
+		theBiggestResearchCenter.resPointsProduction = SavingScript.Instance.LoadDouble("theBiggestResearchCenter_ResPointsProduction");
 
 		for (int i = 0; i < offices.Count; i++)
 		{
 			offices[i].productionlvl = SavingScript.Instance.LoadInt(offices[i].name + "_ProductionLvl");
-			offices[i].powerConversion = (SavingScript.Instance.LoadDouble(offices[i].name + "_PowerConversion"));
+			offices[i].powerConversion = SavingScript.Instance.LoadDouble(offices[i].name + "_PowerConversion");
 		}
 
 		coalMine.productionlvl = SavingScript.Instance.LoadInt("coalMine_ProductionLvl");
-		coalMine.resourcesProduction = (SavingScript.Instance.LoadDouble("coalMine_ResProduction"));
+		coalMine.resourcesProduction = SavingScript.Instance.LoadDouble("coalMine_ResProduction");
 
 		gasTank.productionlvl = SavingScript.Instance.LoadInt("gasTank_ProductionLvl");
-		gasTank.resourcesProduction = (SavingScript.Instance.LoadDouble("gasTank_ResProduction"));
+		gasTank.resourcesProduction = SavingScript.Instance.LoadDouble("gasTank_ResProduction");
 
 		battery.productionlvl = SavingScript.Instance.LoadInt("Battery_ProductionLvl");
 		battery.Capacity = SavingScript.Instance.LoadDouble("Battery_Capacity");
 
 		//Load Gains
-		lastgameMoneyGain = (SavingScript.Instance.LoadDouble("MoneyGain"));
-		lastgamePowerGain = (SavingScript.Instance.LoadDouble("PowerGain"));
-		lastgameResearchGain = (SavingScript.Instance.LoadDouble("ResearchGain"));
+		lastgameMoneyGain = SavingScript.Instance.LoadDouble("MoneyGain");
+		lastgamePowerGain = SavingScript.Instance.LoadDouble("PowerGain");
+		lastgameResearchGain = SavingScript.Instance.LoadDouble("ResearchGain");
 		//Load other stuff
 
-		moreProductionTimer = (SavingScript.Instance.LoadFloat("MoreProductionTimer"));
+		moreProductionTimer = SavingScript.Instance.LoadFloat("MoreProductionTimer");
 		moneyCoef = SavingScript.Instance.LoadFloat("MoneyCoef");
 		octopusBonus = SavingScript.Instance.LoadFloat("OctopusBonus");
 		bannerBonus = SavingScript.Instance.LoadFloat("BannerBonus");
@@ -750,7 +750,7 @@ public class StatsManager : MonoBehaviour {
 
 
 	public void AddResearchPoints (double actualResearchPoints) {
-		researchPoints = researchPoints + (6 * (actualResearchPoints));
+		researchPoints = researchPoints + (6 * actualResearchPoints);
 		GUI.Instance.UpdateTexts("ResearchText");
 	}
 

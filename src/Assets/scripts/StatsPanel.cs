@@ -730,84 +730,84 @@ public class StatsPanel : MonoBehaviour {
         {
             if (number < 1000000)
             {
-                tempDouble = number / (double)1000;
+                tempDouble = number / 1000;
                 textToDisplay = "k";
             }
             else
             {
                 if (number < 1000000000)
                 {
-                    tempDouble = number / (double)1000000;
+                    tempDouble = number / 1000000;
                     textToDisplay = "M";
                 }
                 else
                 {
                     if (number < 1000000000000)
                     {
-                        tempDouble = number / (double)1000000000;
+                        tempDouble = number / 1000000000;
                         textToDisplay = "B";
                     }
                     else
                     {
                         if (number < 1000000000000000)
                         {
-                            tempDouble = number / (double)1000000000000;
+                            tempDouble = number / 1000000000000;
                             textToDisplay = "T";
                         }
                         else
                         {
                             if (number < 1000000000000000000)
                             {
-                                tempDouble = number / (double)1000000000000000;
+                                tempDouble = number / 1000000000000000;
                                 textToDisplay = "AA";
                             }
                             else
                             {
                                 if (number < 1E+21)
                                 {
-                                    tempDouble = number / (double)1E+18;
+                                    tempDouble = number / 1E+18;
                                     textToDisplay = "AB";
                                 }
                                 else
                                 {
                                     if (number < 1E+24)
                                     {
-                                        tempDouble = number / (double)1E+21;
+                                        tempDouble = number / 1E+21;
                                         textToDisplay = "AC";
                                     }
                                     else
                                     {
                                         if (number < 1E+27)
                                         {
-                                            tempDouble = number / (double)1E+24;
+                                            tempDouble = number / 1E+24;
                                             textToDisplay = "AD";
                                         }
                                         else
                                         {
                                             if (number < 1E+30)
                                             {
-                                                tempDouble = number / (double)1E+27;
+                                                tempDouble = number / 1E+27;
                                                 textToDisplay = "AE";
                                             }
                                             else
                                             {
                                                 if (number < 1E+33)
                                                 {
-                                                    tempDouble = number / (double)1E+30;
+                                                    tempDouble = number / 1E+30;
                                                     textToDisplay = "AF";
                                                 }
                                                 else
                                                 {
                                                     if (number < 1E+36)
                                                     {
-                                                        tempDouble = number / (double)1E+33;
+                                                        tempDouble = number / 1E+33;
                                                         textToDisplay = "AG";
                                                     }
                                                     else
                                                     {
                                                         if (number < 1E+39)
                                                         {
-                                                            tempDouble = number / (double)1E+36;
+                                                            tempDouble = number / 1E+36;
                                                             textToDisplay = "AH";
                                                         }
 
@@ -815,124 +815,124 @@ public class StatsPanel : MonoBehaviour {
                                                         {
                                                             if (number < 1E+42)
                                                             {
-                                                                tempDouble = number / (double)1E+39;
+                                                                tempDouble = number / 1E+39;
                                                                 textToDisplay = "AI";
                                                             }
                                                             else
                                                             {
                                                                 if (number < 1E+45)
                                                                 {
-                                                                    tempDouble = number / (double)1E+42;
+                                                                    tempDouble = number / 1E+42;
                                                                     textToDisplay = "AJ";
                                                                 }
                                                                 else
                                                                 {
                                                                     if (number < 1E+48)
                                                                     {
-                                                                        tempDouble = number / (double)1E+45;
+                                                                        tempDouble = number / 1E+45;
                                                                         textToDisplay = "AK";
                                                                     }
                                                                     else
                                                                     {
                                                                         if (number < 1E+51)
                                                                         {
-                                                                            tempDouble = number / (double)1E+48;
+                                                                            tempDouble = number / 1E+48;
                                                                             textToDisplay = "AL";
                                                                         }
                                                                         else
                                                                         {
                                                                             if (number < 1E+54)
                                                                             {
-                                                                                tempDouble = number / (double)1E+51;
+                                                                                tempDouble = number / 1E+51;
                                                                                 textToDisplay = "AM";
                                                                             }
                                                                             else
                                                                             {
                                                                                 if (number < 1E+57)
                                                                                 {
-                                                                                    tempDouble = number / (double)1E+54;
+                                                                                    tempDouble = number / 1E+54;
                                                                                     textToDisplay = "AN";
                                                                                 }
                                                                                 else
                                                                                 {
                                                                                     if (number < 1E+60)
                                                                                     {
-                                                                                        tempDouble = number / (double)1E+57;
+                                                                                        tempDouble = number / 1E+57;
                                                                                         textToDisplay = "AO";
                                                                                     }
                                                                                     else
                                                                                     {
                                                                                         if (number < 1E+63)
                                                                                         {
-                                                                                            tempDouble = number / (double)1E+60;
+                                                                                            tempDouble = number / 1E+60;
                                                                                             textToDisplay = "AP";
                                                                                         }
                                                                                         else
                                                                                         {
                                                                                             if (number < 1E+66)
                                                                                             {
-                                                                                                tempDouble = number / (double)1E+63;
+                                                                                                tempDouble = number / 1E+63;
                                                                                                 textToDisplay = "AQ";
                                                                                             }
                                                                                             else
                                                                                             {
                                                                                                 if (number < 1E+69)
                                                                                                 {
-                                                                                                    tempDouble = number / (double)1E+66;
+                                                                                                    tempDouble = number / 1E+66;
                                                                                                     textToDisplay = "AR";
                                                                                                 }
                                                                                                 else
                                                                                                 {
                                                                                                     if (number < 1E+72)
                                                                                                     {
-                                                                                                        tempDouble = number / (double)1E+69;
+                                                                                                        tempDouble = number / 1E+69;
                                                                                                         textToDisplay = "AS";
                                                                                                     }
                                                                                                     else
                                                                                                     {
                                                                                                         if (number < 1E+75)
                                                                                                         {
-                                                                                                            tempDouble = number / (double)1E+72;
+                                                                                                            tempDouble = number / 1E+72;
                                                                                                             textToDisplay = "AT";
                                                                                                         }
                                                                                                         else
                                                                                                         {
                                                                                                             if (number < 1E+78)
                                                                                                             {
-                                                                                                                tempDouble = number / (double)1E+75;
+                                                                                                                tempDouble = number / 1E+75;
                                                                                                                 textToDisplay = "AU";
                                                                                                             }
                                                                                                             else
                                                                                                             {
                                                                                                                 if (number < 1E+81)
                                                                                                                 {
-                                                                                                                    tempDouble = number / (double)1E+78;
+                                                                                                                    tempDouble = number / 1E+78;
                                                                                                                     textToDisplay = "AV";
                                                                                                                 }
                                                                                                                 else
                                                                                                                 {
                                                                                                                     if (number < 1E+84)
                                                                                                                     {
-                                                                                                                        tempDouble = number / (double)1E+81;
+                                                                                                                        tempDouble = number / 1E+81;
                                                                                                                         textToDisplay = "AX";
                                                                                                                     }
                                                                                                                     else
                                                                                                                     {
                                                                                                                         if (number < 1E+87)
                                                                                                                         {
-                                                                                                                            tempDouble = number / (double)1E+84;
+                                                                                                                            tempDouble = number / 1E+84;
                                                                                                                             textToDisplay = "AY";
                                                                                                                         }
                                                                                                                         else
                                                                                                                         {
                                                                                                                             if (number < 1E+90)
                                                                                                                             {
-                                                                                                                                tempDouble = number / (double)1E+87;
+                                                                                                                                tempDouble = number / 1E+87;
                                                                                                                                 textToDisplay = "AZ";
                                                                                                                             }
                                                                                                                             else
                                                                                                                             {
-                                                                                                                                tempDouble = number / (double)1E+90;
+                                                                                                                                tempDouble = number / 1E+90;
                                                                                                                                 textToDisplay = "A?";
                                                                                                                             }
                                                                                                                         }

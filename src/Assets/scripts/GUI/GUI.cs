@@ -216,9 +216,7 @@ namespace Reactor
             if (SmartLocalization.LanguageManager.HasInstance)
                 SmartLocalization.LanguageManager.Instance.OnChangeLanguage += OnChangeLanguage;
 
-            var bonusText = StatsManager.languageManager.GetTextValue("STRING_PRESTIGE_BUTTON_2");
-
-            PRESTIGE_BONUS_TEXT = bonusText.ToUpper();
+            PRESTIGE_BONUS_TEXT = StatsManager.languageManager.GetTextValue("STRING_PRESTIGE_BUTTON_2").ToUpper();
         }
 
         public void UpdateChronoPanelTexts()
@@ -920,9 +918,7 @@ namespace Reactor
 
         void OnChangeLanguage(SmartLocalization.LanguageManager languageManager)
         {
-            var bonusText = StatsManager.languageManager.GetTextValue("STRING_PRESTIGE_BUTTON_2");
-
-            PRESTIGE_BONUS_TEXT = bonusText.ToUpper();
+            PRESTIGE_BONUS_TEXT = StatsManager.languageManager.GetTextValue("STRING_PRESTIGE_BUTTON_2").ToUpper();
 
             moreButtonPrestidgeText.text = string.Format(PRESTIGE_BONUS_TEXT, IntegerSystem(Math.Pow(4, PlayerPrefs.GetInt("prestidge", 0) + 1), false));
             UpdateTexts("PowerText");

@@ -174,8 +174,7 @@ public class ResearchGUI : MonoBehaviour
             }
         }
 
-        var gObject = buttons[actualNumber].gameObject;
-        Destroy(gObject.gameObject);
+        Destroy(buttons[actualNumber].gameObject);
         buttons.RemoveAt(actualNumber);
         RecalculatePos();
     }

@@ -152,9 +152,7 @@ public class SavingScript : MonoBehaviour
 
     public string LoadNamewithoutVector2(string name)
     {
-        string pos;
-        pos = PlayerPrefs.GetString(name);
-        return pos;
+        return PlayerPrefs.GetString(name);
     }
 
 
