@@ -80,7 +80,7 @@ public class TouchEvents : MonoBehaviour {
 				}
 				if (!cameraMoving && Vector2.Distance (cameraStartPoint, touch.position) > minMoveDistance)
 					cameraMoving = touchMoved = true;
-				if (cameraMoving == true && this.touches == 1) {
+				if (cameraMoving && this.touches == 1) {
 					if (!Reactor.GUI.Instance.buildPanelOpen 
 						&& !Reactor.GUI.Instance.upgradePanelOpen 
 						&& !Reactor.GUI.Instance.researchPanelOpen

@@ -126,7 +126,7 @@ public class BuildingSystem : MonoBehaviour
 
         AddPricesToList();
 
-        if (PlayerPrefs.HasKey("newData"))
+        if (PlayerPrefs.HasKey(GameData.NEW_SAVE_KEY))
         {
             NewLoad();
         }
@@ -214,7 +214,7 @@ public class BuildingSystem : MonoBehaviour
     }
     public void NewLoad()
     {
-        if (PlayerPrefs.HasKey("newData"))
+        if (PlayerPrefs.HasKey(GameData.NEW_SAVE_KEY))
         {
             GameData.data.buildingsScripts.Clear();
             foreach (BuildingSerializable savedBuilding in GameData.data.newData.buildingsSerializable)

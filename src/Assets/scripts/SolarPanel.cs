@@ -110,7 +110,7 @@ public class SolarPanel : Building {
                 {
                     if(StatsManager.Instance.money >= StatsManager.Instance.solarPanel.price)
                     {
-                        if(StatsManager.Instance.autoReplacing == true)
+                        if(StatsManager.Instance.autoReplacing)
                         {
                             StatsManager.Instance.money -= StatsManager.Instance.solarPanel.price;
                             Reactor.GUI.Instance.UpdateTexts("MoneyText");

@@ -548,11 +548,11 @@ public class StatsManager : MonoBehaviour {
 		bannerBonus = SavingScript.Instance.LoadFloat("BannerBonus");
 
 		//Load Switchers
-		autoReplacing = PlayerPrefs.GetInt("AutoReplaceSwitcher") == 0 ? false : true;
+		autoReplacing = PlayerPrefs.GetInt("AutoReplaceSwitcher") != 0;
 		if(!PlayerPrefs.HasKey("AutoReplaceSwitcher")) {
 			autoReplacing = true;
 		}
-		soundMuted = PlayerPrefs.GetInt("MuteSound") == 0 ? false : true;
+		soundMuted = PlayerPrefs.GetInt("MuteSound") != 0;
 
 		Octopus.Instance.octTimer = SavingScript.Instance.LoadFloat("OctopusSeconds");
 
@@ -648,8 +648,8 @@ public class StatsManager : MonoBehaviour {
 
 	public void LoadResetData()
 	{
-		autoReplacing = PlayerPrefs.GetInt("AutoReplaceSwitcher") == 0 ? false : true;
-		soundMuted = PlayerPrefs.GetInt("MuteSound") == 0 ? false : true;
+		autoReplacing = PlayerPrefs.GetInt("AutoReplaceSwitcher") != 0;
+		soundMuted = PlayerPrefs.GetInt("MuteSound") != 0;
 		UpdateUpgradePrices();
 		UpgradeGUI.Instance.UpgradeTexts();
 		STATS_LOADED = true;

@@ -84,7 +84,7 @@ public class UniversalPlantManager : MonoBehaviour
             gameObject.SetActive(false);
             Destroy(gameObject,0.9f);
 
-            if (gameObject.name == "SolarPlant_Tile(Clone)" && (StatsManager.Instance.destroyWarning == false))
+            if (gameObject.name == "SolarPlant_Tile(Clone)" && !StatsManager.Instance.destroyWarning)
             {
                 Invoke("ShowWarningPanel", 0.8f);
                 StatsManager.Instance.destroyWarning = true;
